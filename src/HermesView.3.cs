@@ -297,7 +297,7 @@ namespace HermesView {
         /// </summary>
         private void sendCommandsBPProcess() {
             cfg_cmd = new BufferSettings(GUIState.UpdateSettings);
-            cfg_cmd.Exposure = Advanced_mode ? (uint)hbHwIntegAdv.Value : (uint)hbExpTimeNorm.Value;
+            cfg_cmd.Exposure = (int)(Advanced_mode ? (uint)hbHwIntegAdv.Value : (uint)hbExpTimeNorm.Value);
             cfg_cmd.NFrames = (int)(Advanced_mode ? nFramesAdv.Value : nFramesNorm.Value);
             // NSum is cast to ushort, and NFrames to int, from the up-down values.
             cfg_cmd.NSum = (ushort)(Advanced_mode ? nBinnAdv.Value : nBinnNorm.Value);

@@ -1,7 +1,5 @@
-using posdesks;
 using System;
 using System.Windows.Forms;
-using MiscUtils;
 using ZedGraph;
 using System.Drawing.Imaging;
 using System.Globalization;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Timers;
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 
 namespace HermesView
 {

@@ -1,0 +1,107 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace HermesView.Tests
+{
+    /// <summary>
+    /// Runs the real main form on its own STA thread with a message loop, as Program.Main does,
+    /// against the stand-in camera. Handlers and controls are reached by name.
+    /// </summary>
+    public sealed class App : IDisposable
+    {
+        public HermesView Form;
+        public Dialogs Dialogs = new Dialogs();
+        private readonly Thread ui;
+        const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <param name="replies">Answers queued for the dialogs that Load shows.</param>
+        public App(string errorCode = null, string errorAt = null, params string[] replies)
+        {
+            Dialogs.Queue(replies);
+            Environment.SetEnvironmentVariable("HERMES_STUB_ERROR", errorCode);
+            Environment.SetEnvironmentVariable("HERMES_STUB_ERROR_AT", errorAt);
+            var ready = new ManualResetEvent(false);
+            ui = new Thread(() =>
+            {
+                Form = new HermesView();
+                Form.Shown += (s, e) => ready.Set();
+                Application.Run(Form);
+                ready.Set();
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
+            ui.Start();
+            Assert.True(ready.WaitOne(60000), "the main form did not open");
+        }
+
+        public bool Closed { get { return !ui.IsAlive; } }
+
+        public T Get<T>(string name)
+        {
+            return (T)typeof(HermesView).GetField(name, All).GetValue(Form);
+        }
+
+        public void UI(Action a)
+        {
+            Form.Invoke(a);
+        }
+
+        public T UI<T>(Func<T> f)
+        {
+            return (T)Form.Invoke(f);
+        }
+
+        /// <summary>Calls a handler of the form on its thread, as a click would.</summary>
+        public void Call(string handler, EventArgs e = null)
+        {
+            MethodInfo m = typeof(HermesView).GetMethod(handler, All);
+            UI(() => m.Invoke(Form, new object[] { Form, e ?? EventArgs.Empty }));
+        }
+
+        /// <summary>Sets a property of a control on the form's thread; its events run as after a user's change.</summary>
+        public void Set(string control, string property, object value)
+        {
+            object c = Get<object>(control);
+            UI(() => c.GetType().GetProperty(property).SetValue(c, value));
+        }
+
+        public static bool WaitFor(Func<bool> condition, int ms = 20000)
+        {
+            for (int t = 0; t < ms; t += 20)
+            {
+                if (condition())
+                    return true;
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("HERMES_STUB_ERROR", null);
+            Environment.SetEnvironmentVariable("HERMES_STUB_ERROR_AT", null);
+            Dialogs.Dispose();
+            if (!Closed)
+            {
+                try
+                {
+                    UI(() =>
+                    {
+                        if (Form.bp != null)
+                            Form.bp.SetViewMode(new BufferSettings(GUIState.Quit));
+                        Form.Close();
+                    });
+                }
+                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
+            }
+            ui.Join(20000);
+        }
+    }
+}
