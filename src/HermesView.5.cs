@@ -67,9 +67,10 @@ namespace HermesView
                         sendCommandsBPProcess();
                         // Sync input index 0 means free-running and starts acquiring at once. Any
                         // other index makes the run wait for a trigger.
-                        b.State = comboSyncIn.SelectedIndex == 0 ? b.State = GUIState.ContAcq : GUIState.ContAcqWaitTrigger;
+                        b.State = comboSyncIn.SelectedIndex == 0 ? GUIState.StartContAcq : GUIState.ContAcqWaitTrigger;
 
                         b.saveFileName = saveContAcq.FileName;
+                        b.FLIM = cbFLIM.Checked;
                         if (comboSyncIn.SelectedIndex != 0)
                         {
                             // The current state is stored so it can be restored while waiting for

@@ -399,7 +399,7 @@ namespace HermesView
                                       if (imp.UpdatedBitmap)
                                           c.SetBitmapData(imp.b);
 
-                                      if (c2 != null)
+                                      if (c2 != null && arg.zoom2 != 0)
                                       {
                                           imp2.ImagePUpdateSettings(arg.zoom2, arg.nrow, arg.ncol, arg.equalize, arg.MinValue2, arg.MaxValue2);
                                           if (imp2.UpdatedBitmap)

@@ -696,7 +696,7 @@ namespace HermesView
       ErrorCode = (int)Return_State;
       if ((int)Return_State < 0) return;
 
-      Return_state = HermesApplySettings(Hermes);
+      Return_State = HermesApplySettings(Hermes);
       ErrorCode = (int)Return_State;
     }
 
@@ -717,7 +717,7 @@ namespace HermesView
       ErrorCode = (int)Return_State;
       if ((int)Return_State < 0) return;
 
-      Return_state = HermesApplySettings(Hermes);
+      Return_State = HermesApplySettings(Hermes);
       ErrorCode = (int)Return_State;
     }
 
@@ -732,7 +732,7 @@ namespace HermesView
         Return_State = HermesSetDualGate(Hermes, State.Enabled, Start, First, Second, Gap);
         ErrorCode = (int)Return_State;
         if ((int)Return_State < 0) return;
-        Return_state = HermesApplySettings(Hermes);
+        Return_State = HermesApplySettings(Hermes);
         ErrorCode = (int)Return_State;
       }
       else
@@ -740,7 +740,7 @@ namespace HermesView
         Return_State = HermesSetDualGate(Hermes, State.Disabled, Start, First, Second, Gap);
         ErrorCode = (int)Return_State;
         if ((int)Return_State < 0) return;
-        Return_state = HermesApplySettings(Hermes);
+        Return_State = HermesApplySettings(Hermes);
         ErrorCode = (int)Return_State;
       }
     }
@@ -752,7 +752,7 @@ namespace HermesView
         Return_State = HermesSetTripleGate(Hermes, State.Enabled, Start, First, Second, Third, Gap1, Gap2);
         ErrorCode = (int)Return_State;
         if ((int)Return_State < 0) return;
-        Return_state = HermesApplySettings(Hermes);
+        Return_State = HermesApplySettings(Hermes);
         ErrorCode = (int)Return_State;
       }
       else
@@ -760,7 +760,7 @@ namespace HermesView
         Return_State = HermesSetTripleGate(Hermes, State.Disabled, Start, First, Second, Third, Gap1, Gap2);
         ErrorCode = (int)Return_State;
         if ((int)Return_State < 0) return;
-        Return_state = HermesApplySettings(Hermes);
+        Return_State = HermesApplySettings(Hermes);
         ErrorCode = (int)Return_State;
       }
     }

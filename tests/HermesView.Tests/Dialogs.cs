@@ -9,9 +9,9 @@ using System.Windows.Forms;
 namespace HermesView.Tests
 {
     /// <summary>
-    /// Answers the program's message boxes and file dialogs as a user would, in the order queued:
-    /// a button's text for a message box, a file path for a save dialog. The texts of the message
-    /// boxes answered are kept in Messages.
+    /// Answers the program's message boxes and file dialogs as a user would, with the buttons
+    /// named in the order queued. A save dialog keeps the name the program offers, in the current
+    /// folder. The texts of the message boxes answered are kept in Messages.
     /// </summary>
     public sealed class Dialogs : IDisposable
     {
@@ -43,19 +43,12 @@ namespace HermesView.Tests
                 string reply;
                 if (dialog == null || !answers.TryDequeue(out reply))
                     return;
-                dialog.Invoke(new Action(() =>
+                dialog.BeginInvoke(new Action(() =>
                 {
-                    List<Control> all = Flatten(dialog).ToList();
-                    ComboBox fileName = all.OfType<ComboBox>().LastOrDefault();
                     FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     if (text != null)
                         Messages.Add((string)text.GetValue(dialog));
-                    else if (fileName != null)
-                    {
-                        fileName.Text = reply;
-                        reply = "Save";
-                    }
-                    all.OfType<Button>().First(b => b.Text.Replace("&", "") == reply).PerformClick();
+                    Flatten(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == reply).PerformClick();
                 }));
             }
             catch (InvalidOperationException) { }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -24,6 +25,8 @@ namespace HermesView.Tests
         public App(string errorCode = null, string errorAt = null, params string[] replies)
         {
             Dialogs.Queue(replies);
+            Directory.CreateDirectory(Folder);
+            Environment.CurrentDirectory = Folder;
             Environment.SetEnvironmentVariable("HERMES_STUB_ERROR", errorCode);
             Environment.SetEnvironmentVariable("HERMES_STUB_ERROR_AT", errorAt);
             var ready = new ManualResetEvent(false);
@@ -39,6 +42,9 @@ namespace HermesView.Tests
             ui.Start();
             Assert.True(ready.WaitOne(60000), "the main form did not open");
         }
+
+        /// <summary>The folder the save dialogs open in.</summary>
+        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "hermesview-tests");
 
         public bool Closed { get { return !ui.IsAlive; } }
 

@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace HermesView.Tests
+{
+    public class AcquisitionTests
+    {
+        static void Snap(App app, int frames)
+        {
+            app.Set("nFramesNorm", "Value", (decimal)frames);
+            app.Call("bSnap_Click");
+            Assert.True(App.WaitFor(() => app.Form.bp.bufl.l.Count == frames && app.Form.State == GUIState.Display), app.Form.State + " " + app.Form.bp.bufl.l.Count + " " + app.Form.bp.ok.ErrorCode + " " + string.Join("|", Application.OpenForms.Cast<Form>().Select(f => f.Text + f.Modal)));
+        }
+
+        static int[] Pixels(System.Drawing.Bitmap b)
+        {
+            return Enumerable.Range(0, b.Width * b.Height).Select(i => b.GetPixel(i % b.Width, i / b.Width).ToArgb()).ToArray();
+        }
+
+        [Fact]
+        public void SnapFillsTheBufferOfEveryCounterAndDrawsIt()
+        {
+            using (var app = new App())
+            {
+                app.Set("cbForce8bit", "Checked", true);
+                app.Set("cbCounter2", "Checked", true);
+                app.Set("cbCounter3", "Checked", true);
+                Snap(app, 10);
+                BufferList buf = app.Form.bp.bufl;
+                Assert.Equal(10, buf.l2.Count);
+                Assert.Equal(10, buf.l3.Count);
+                Assert.All(buf.l.Concat(buf.l2).Concat(buf.l3), f => Assert.Equal(2048, f.Length));
+                Assert.Equal(10, buf.l.Select(f => string.Join(",", f)).Distinct().Count());
+                Assert.NotEqual(buf.l[0], buf.l2[0]);
+                Assert.False(buf.Im16Bit);
+                Assert.Equal("Bit per pixel: 8", app.UI(() => app.Get<Label>("lBitPixel").Text));
+                Assert.Equal("Frame number:  1", app.UI(() => app.Get<Label>("lActualFrame").Text));
+                Assert.True(Pixels(app.UI(() => new System.Drawing.Bitmap(app.Get<ImageProcessing>("imp").b))).Distinct().Count() > 1);
+            }
+        }
+
+        [Fact]
+        public void SnapInSixteenBitHalfArrayReadsWords()
+        {
+            using (var app = new App())
+            {
+                app.Set("cbHalfArray", "Checked", true);
+                Snap(app, 3);
+                BufferList buf = app.Form.bp.bufl;
+                Assert.True(buf.Im16Bit);
+                Assert.All(buf.l, f => Assert.Equal(1024, f.Length));
+                // Binning 5 at one exposure step: the stand-in's pattern steps by 5 along a row.
+                Assert.Equal(buf.l[0][0] + 5, buf.l[0][1]);
+                Assert.Equal("Bit per pixel: 16", app.UI(() => app.Get<Label>("lBitPixel").Text));
+            }
+        }
+
+        [Fact]
+        public void LiveKeepsDeliveringFramesAndKeepsTheLastAfterStop()
+        {
+            using (var app = new App())
+            {
+                app.Set("cbForce8bit", "Checked", true);
+                app.Call("bLive_Click");
+                Assert.True(App.WaitFor(() => app.Form.State == GUIState.Live));
+                string first = string.Join(",", app.Form.bp.liveb.l.Take(64));
+                Assert.True(App.WaitFor(() => string.Join(",", app.Form.bp.liveb.l.Take(64)) != first));
+                app.Call("bLive_Click");
+                Assert.True(App.WaitFor(() => app.Form.State == GUIState.Idle_afterLive));
+                Assert.False(app.Form.bp.ok.isLiveON);
+                string last = string.Join(",", app.Form.bp.liveb.l.Take(64));
+                System.Threading.Thread.Sleep(300);
+                Assert.Equal(last, string.Join(",", app.Form.bp.liveb.l.Take(64)));
+                Assert.True(Pixels(app.UI(() => new System.Drawing.Bitmap(app.Get<ImageProcessing>("imp").b))).Distinct().Count() > 1);
+            }
+        }
+
+        [Fact]
+        public void ContinuousAcquisitionRecordsAGrowingFileUntilStopped()
+        {
+            string name = Path.Combine(App.Folder, "contacq");
+            using (var app = new App())
+            {
+                File.Delete(name + ".hrm");
+                app.Dialogs.Queue("Save");
+                app.Call("bContAcq_Click");
+                Assert.True(App.WaitFor(() => app.Form.State == GUIState.ContAcq && File.Exists(name + ".hrm")));
+                Assert.True(App.WaitFor(() => new FileInfo(name + ".hrm").Length > 100000));
+                Assert.True(App.WaitFor(() => app.UI(() => app.Get<Label>("lReadBytes").Text) != "Total data saved: 0.00 MiB"));
+                app.Call("bContAcq_Click");
+                Assert.True(App.WaitFor(() => app.Form.State != GUIState.ContAcq));
+                long size = new FileInfo(name + ".hrm").Length;
+                System.Threading.Thread.Sleep(300);
+                Assert.Equal(size, new FileInfo(name + ".hrm").Length);
+                Assert.Equal(0, app.Form.bp.ok.ErrorCode);
+            }
+        }
+
+        [Fact]
+        public void SavedFilesHoldTheSnappedFrames()
+        {
+            string name = Path.Combine(App.Folder, "Images");
+            using (var app = new App())
+            {
+                File.Delete(name + ".ome.tiff");
+                File.Delete(name + ".hrm");
+                app.Set("cbForce8bit", "Checked", true);
+                Snap(app, 4);
+                app.Dialogs.Queue("Save");
+                app.Call("bSave_Click");
+                Assert.True(App.WaitFor(() => File.Exists(name + ".ome.tiff")));
+                app.Dialogs.Queue("Save");
+                app.Call("bSaveHermes_Click");
+                Assert.True(App.WaitFor(() => File.Exists(name + ".hrm")));
+                System.Threading.Thread.Sleep(300);
+
+                int[] first = app.Form.bp.bufl.l[0];
+                byte[] hrm = File.ReadAllBytes(name + ".hrm");
+                Assert.Equal(4 * 2048, hrm.Length - 20);
+                Assert.Equal(first.Select(v => (byte)v), hrm.Skip(20).Take(2048));
+
+                using (var tiff = new System.Drawing.Bitmap(name + ".ome.tiff"))
+                {
+                    Assert.Equal(32, tiff.Width);
+                    Assert.Equal(64, tiff.Height);
+                    Assert.Equal(4, tiff.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page));
+                }
+            }
+        }
+    }
+}
