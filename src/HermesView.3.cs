@@ -208,7 +208,8 @@ namespace HermesView {
             // Any other non-zero code is treated as a missing or failed device, and the user may
             // continue in demo mode instead.
             if (bp.ErrorCode != 0 && bp.ErrorCode != HermesReturn.FIRMWARE_NOT_COMPATIBLE
-                && bp.ErrorCode != HermesReturn.TOO_MUCH_LIGHT && bp.ErrorCode != HermesReturn.USB_PORT_NOT_EN_POWER) {
+                && bp.ErrorCode != HermesReturn.TOO_MUCH_LIGHT && bp.ErrorCode != HermesReturn.USB_PORT_NOT_EN_POWER
+                && bp.ErrorCode != HermesReturn.PERSISTING_TOO_MUCH_LIGHT) {
                 ErrorCode.TryGetValue((int)bp.ErrorCode, out ErrorString);
                 err_code = (int)bp.ErrorCode;                
                 bp.ok.Hermes_DeviceInfo();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -22,6 +23,47 @@ namespace HermesView.Tests
                 Assert.True(app.UI(() => app.Form.c.Visible));
                 // The binning of 5 set at start makes the camera send 16-bit data once applied.
                 Assert.True(App.WaitFor(() => app.Form.bp.ok.Is16Bit()));
+            }
+        }
+
+        [Theory]
+        [InlineData("-1", "No", "Do you want to start DEMO mode?")]
+        [InlineData("-14", "OK", "Firmware not compatible.")]
+        [InlineData("-4", "OK", "Problem with internal power supplies.")]
+        [InlineData("-16", "No", "over-illumination protection has been triggered")]
+        [InlineData("-19", "OK", "has been reset too many times")]
+        public void AFaultyCameraAtStartIsExplainedAndEndsTheProgram(string code, string reply, string message)
+        {
+            using (var app = new App(code, "HermesConstr", reply))
+            {
+                Assert.True(App.WaitFor(() => app.Closed));
+                Assert.Contains(message, app.Dialogs.Messages[0]);
+            }
+        }
+
+        [Fact]
+        public void WithoutACameraDemoModeRuns()
+        {
+            using (var app = new App("-1", "HermesConstr", "Yes"))
+            {
+                Assert.True(app.Form.demo_mode);
+                app.Call("bLive_Click");
+                Assert.True(App.WaitFor(() => app.Form.State == GUIState.Live));
+                Assert.False(app.Closed);
+            }
+        }
+
+        [Fact]
+        public void TooMuchLightAtStartCanBeReset()
+        {
+            using (var app = new App("-16", "HermesConstr", "Yes"))
+            {
+                Assert.Contains("Error Code: -16", app.Dialogs.Messages[0]);
+                Assert.Equal(0, app.Form.bp.ok.ErrorCode);
+                app.Call("bLive_Click");
+                Assert.True(App.WaitFor(() => app.Form.State == GUIState.Live));
+                string first = string.Join(",", app.Form.bp.liveb.l.Take(64));
+                Assert.True(App.WaitFor(() => string.Join(",", app.Form.bp.liveb.l.Take(64)) != first));
             }
         }
     }
