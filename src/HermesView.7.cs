@@ -64,9 +64,9 @@ namespace HermesView
                 // Every limit is a whole number of steps, where one step is rows * 32 + 16. For
                 // example, 4 rows gives a step of 144, a range of 144 to 34704 (241 steps), and a
                 // start value of 720.
-                hbExpTimeNorm.Maximum = 241 * (ushort)(udRows.Value * 32 + 16);
                 hbExpTimeNorm.LargeChange = 10 * (ushort)(udRows.Value * 32 + 16);
                 hbExpTimeNorm.SmallChange = (ushort)(udRows.Value * 32 + 16);
+                hbExpTimeNorm.Maximum = 241 * (ushort)(udRows.Value * 32 + 16);
                 // Value is set last, after the new range is in place, so five steps always falls
                 // inside it. The assignment also raises hbExpTimeNorm_ValueChanged.
                 hbExpTimeNorm.Value = 5 * (ushort)(udRows.Value * 32 + 16); //Moves handle to 5

@@ -44,10 +44,10 @@ typedef struct {
 typedef struct {
     Settings staged, applied;
     uint16_t background[2048];
-    int live, prepared, acquired;
+    int live, prepared, acquired;  /* acquired: a buffer was set up by a prepare */
     long frame_no;              /* frames made so far: the pattern moves on with it */
     unsigned char *buffer;      /* the last acquisition, in the layout ProcessNSnaps reads */
-    int buffer_frames, buffer_npixels, buffer_counters, buffer_depth, buffer_flim;
+    int buffer_frames, buffer_npixels, buffer_counters, buffer_depth;
     int trigger_armed, trigger_polls;
     FILE *rec;
     int light;                  /* light fault until HermesResetOverilluminationProtection */
@@ -283,9 +283,18 @@ int HermesLiveGetImg(void *h, uint16_t *img)
     return OK;
 }
 
+/* Arming sets up the buffer of the coming acquisition, blank until it is filled. */
 int HermesSnapPrepare(void *h)
 {
     ENTER(h);
+    const Settings *s = &cam->applied;
+    free(cam->buffer);
+    cam->buffer_frames = s->nframes * (s->flim ? s->flim_steps : 1);
+    cam->buffer = calloc(cam->buffer_frames, frame_bytes(cam));
+    cam->buffer_npixels = s->npixels;
+    cam->buffer_counters = s->ncounters;
+    cam->buffer_depth = depth_of(s);
+    cam->acquired = 1;
     cam->prepared = 1;
     cam->trigger_armed = cam->applied.sync_in;
     cam->trigger_polls = 0;
@@ -301,17 +310,9 @@ int HermesSnapAcquire(void *h)
         return cam->light;
     const Settings *s = &cam->applied;
     int steps = s->flim ? s->flim_steps : 1, bytes = frame_bytes(cam);
-    free(cam->buffer);
-    cam->buffer_frames = s->nframes * steps;
-    cam->buffer = malloc((size_t)cam->buffer_frames * bytes);
     for (int f = 0; f < cam->buffer_frames; f++)
         make_frame(cam, cam->buffer + (size_t)f * bytes, f % steps, depth_of(s) == 16);
-    cam->buffer_npixels = s->npixels;
-    cam->buffer_counters = s->ncounters;
-    cam->buffer_depth = depth_of(s);
-    cam->buffer_flim = s->flim;
     cam->prepared = 0;
-    cam->acquired = 1;
     return OK;
 }
 

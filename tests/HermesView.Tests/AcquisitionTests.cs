@@ -8,13 +8,6 @@ namespace HermesView.Tests
 {
     public class AcquisitionTests
     {
-        static void Snap(App app, int frames)
-        {
-            app.Set("nFramesNorm", "Value", (decimal)frames);
-            app.Call("bSnap_Click");
-            Assert.True(App.WaitFor(() => app.Form.bp.bufl.l.Count == frames && app.Form.State == GUIState.Display), app.Form.State + " " + app.Form.bp.bufl.l.Count + " " + app.Form.bp.ok.ErrorCode + " " + string.Join("|", Application.OpenForms.Cast<Form>().Select(f => f.Text + f.Modal)));
-        }
-
         static int[] Pixels(System.Drawing.Bitmap b)
         {
             return Enumerable.Range(0, b.Width * b.Height).Select(i => b.GetPixel(i % b.Width, i / b.Width).ToArgb()).ToArray();
@@ -28,7 +21,7 @@ namespace HermesView.Tests
                 app.Set("cbForce8bit", "Checked", true);
                 app.Set("cbCounter2", "Checked", true);
                 app.Set("cbCounter3", "Checked", true);
-                Snap(app, 10);
+                app.Snap(10);
                 BufferList buf = app.Form.bp.bufl;
                 Assert.Equal(10, buf.l2.Count);
                 Assert.Equal(10, buf.l3.Count);
@@ -48,7 +41,7 @@ namespace HermesView.Tests
             using (var app = new App())
             {
                 app.Set("cbHalfArray", "Checked", true);
-                Snap(app, 3);
+                app.Snap(3);
                 BufferList buf = app.Form.bp.bufl;
                 Assert.True(buf.Im16Bit);
                 Assert.All(buf.l, f => Assert.Equal(1024, f.Length));
@@ -108,7 +101,7 @@ namespace HermesView.Tests
                 File.Delete(name + ".ome.tiff");
                 File.Delete(name + ".hrm");
                 app.Set("cbForce8bit", "Checked", true);
-                Snap(app, 4);
+                app.Snap(4);
                 app.Dialogs.Queue("Save");
                 app.Call("bSave_Click");
                 Assert.True(App.WaitFor(() => File.Exists(name + ".ome.tiff")));

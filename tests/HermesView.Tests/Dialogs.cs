@@ -48,7 +48,9 @@ namespace HermesView.Tests
                     FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     if (text != null)
                         Messages.Add((string)text.GetValue(dialog));
-                    Flatten(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == reply).PerformClick();
+                    Button button = Flatten(dialog).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == reply);
+                    if (button != null)
+                        button.PerformClick();
                 }));
             }
             catch (InvalidOperationException) { }

@@ -77,6 +77,15 @@ namespace HermesView.Tests
             UI(() => c.GetType().GetProperty(property).SetValue(c, value));
         }
 
+        /// <summary>Snaps frames with the Snap button and waits until the new frames are shown.</summary>
+        public void Snap(int frames)
+        {
+            Set("nFramesNorm", "Value", (decimal)frames);
+            int[] before = Form.bp.bufl.l.FirstOrDefault();
+            Call("bSnap_Click");
+            Assert.True(WaitFor(() => Form.bp.bufl.l.Count == frames && Form.bp.bufl.l[0] != before && Form.State == GUIState.Display));
+        }
+
         public static bool WaitFor(Func<bool> condition, int ms = 20000)
         {
             for (int t = 0; t < ms; t += 20)
@@ -97,14 +106,13 @@ namespace HermesView.Tests
             {
                 try
                 {
-                    UI(() =>
+                    Form.BeginInvoke(new Action(() =>
                     {
                         if (Form.bp != null)
                             Form.bp.SetViewMode(new BufferSettings(GUIState.Quit));
                         Form.Close();
-                    });
+                    }));
                 }
-                catch (ObjectDisposedException) { }
                 catch (InvalidOperationException) { }
             }
             ui.Join(20000);
