@@ -63,7 +63,7 @@ namespace HermesView.Tests
                 Assert.True(App.WaitFor(() => string.Join(",", app.Form.bp.liveb.l.Take(64)) != first));
                 app.Call("bLive_Click");
                 Assert.True(App.WaitFor(() => app.Form.State == GUIState.Idle_afterLive));
-                Assert.False(app.Form.bp.ok.isLiveON);
+                Assert.True(App.WaitFor(() => !app.Form.bp.ok.isLiveON));
                 string last = string.Join(",", app.Form.bp.liveb.l.Take(64));
                 System.Threading.Thread.Sleep(300);
                 Assert.Equal(last, string.Join(",", app.Form.bp.liveb.l.Take(64)));

@@ -116,6 +116,8 @@ namespace HermesView.Tests
                 catch (InvalidOperationException) { }
             }
             ui.Join(20000);
+            // The background process stops on its next tick, before the next test's camera.
+            Thread.Sleep(100);
         }
     }
 }
