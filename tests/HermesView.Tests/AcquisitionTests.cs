@@ -59,8 +59,7 @@ namespace HermesView.Tests
                 app.Set("cbForce8bit", "Checked", true);
                 app.Call("bLive_Click");
                 Assert.True(App.WaitFor(() => app.Form.State == GUIState.Live));
-                string first = string.Join(",", app.Form.bp.liveb.l.Take(64));
-                Assert.True(App.WaitFor(() => string.Join(",", app.Form.bp.liveb.l.Take(64)) != first));
+                Assert.True(app.LiveFramesArrive());
                 app.Call("bLive_Click");
                 Assert.True(App.WaitFor(() => app.Form.State == GUIState.Idle_afterLive));
                 Assert.True(App.WaitFor(() => !app.Form.bp.ok.isLiveON));

@@ -164,8 +164,7 @@ namespace HermesView.Tests
                 Assert.Equal(0, app.Form.bp.ok.ErrorCode);
                 app.Call("bLive_Click");
                 Assert.True(App.WaitFor(() => app.Form.State == GUIState.Live));
-                string first = string.Join(",", app.Form.bp.liveb.l.Take(64));
-                Assert.True(App.WaitFor(() => string.Join(",", app.Form.bp.liveb.l.Take(64)) != first));
+                Assert.True(app.LiveFramesArrive());
                 Assert.False(app.Closed);
             }
         }

@@ -86,6 +86,13 @@ namespace HermesView.Tests
             Assert.True(WaitFor(() => Form.bp.bufl.l.Count == frames && Form.bp.bufl.l[0] != before && Form.State == GUIState.Display));
         }
 
+        /// <summary>True once the live buffer of counter 1 changes.</summary>
+        public bool LiveFramesArrive()
+        {
+            string first = string.Join(",", Form.bp.liveb.l.Take(64));
+            return WaitFor(() => string.Join(",", Form.bp.liveb.l.Take(64)) != first);
+        }
+
         public static bool WaitFor(Func<bool> condition, int ms = 20000)
         {
             for (int t = 0; t < ms; t += 20)
