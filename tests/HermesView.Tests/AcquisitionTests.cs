@@ -31,6 +31,7 @@ namespace HermesView.Tests
                 Assert.False(buf.Im16Bit);
                 Assert.Equal("Bit per pixel: 8", app.UI(() => app.Get<Label>("lBitPixel").Text));
                 Assert.Equal("Frame number:  1", app.UI(() => app.Get<Label>("lActualFrame").Text));
+                Assert.Equal("Snap file size: 0.06 MiB", app.UI(() => app.Get<Label>("lFileSize").Text));
                 Assert.True(Pixels(app.UI(() => new System.Drawing.Bitmap(app.Get<ImageProcessing>("imp").b))).Distinct().Count() > 1);
             }
         }

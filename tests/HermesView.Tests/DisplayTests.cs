@@ -112,6 +112,17 @@ namespace HermesView.Tests
                     Assert.True(y[9] < y[0]);
                     Assert.Equal(0.2 * 9, curves()[k].Points[9].X, 6);
                 }
+                // The FLIM variants of both file kinds hold every step.
+                string name = System.IO.Path.Combine(App.Folder, "FLIMseq");
+                System.IO.File.Delete(name + ".ome.tiff");
+                System.IO.File.Delete(name + ".hrmf");
+                app.Dialogs.Queue("Save");
+                app.Call("bSave_Click");
+                Assert.True(App.WaitFor(() => System.IO.File.Exists(name + ".ome.tiff")));
+                app.Dialogs.Queue("Save");
+                app.Call("bSaveHermes_Click");
+                Assert.True(App.WaitFor(() => System.IO.File.Exists(name + ".hrmf") && new System.IO.FileInfo(name + ".hrmf").Length == 20 + 20 * 2048));
+
                 // The slider shows FLIM frame and step: index 13 of 10 steps is frame 2, step 4.
                 app.Set("hbImSlide", "Value", 13);
                 app.Call("hbImSlide_Scroll");
