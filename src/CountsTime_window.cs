@@ -119,7 +119,6 @@ namespace HermesView
                 if (names[i] == null)
                     continue;
                 AddCurve(names[i], lists[i], colors[i]);
-                nPoints = Math.Max(nPoints, lists[i].Count);
             }
 
             graph.AxisChange();
