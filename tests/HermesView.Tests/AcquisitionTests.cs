@@ -32,7 +32,7 @@ namespace HermesView.Tests
                 Assert.Equal("Bit per pixel: 8", app.UI(() => app.Get<Label>("lBitPixel").Text));
                 Assert.Equal("Frame number:  1", app.UI(() => app.Get<Label>("lActualFrame").Text));
                 Assert.Equal("Snap file size: 0.06 MiB", app.UI(() => app.Get<Label>("lFileSize").Text));
-                Assert.True(Pixels(app.UI(() => new System.Drawing.Bitmap(app.Get<ImageProcessing>("imp").b))).Distinct().Count() > 1);
+                Assert.True(App.WaitFor(() => Pixels(app.UI(() => new System.Drawing.Bitmap(app.Get<ImageProcessing>("imp").b))).Distinct().Count() > 1));
             }
         }
 
@@ -67,7 +67,7 @@ namespace HermesView.Tests
                 string last = string.Join(",", app.Form.bp.liveb.l.Take(64));
                 System.Threading.Thread.Sleep(300);
                 Assert.Equal(last, string.Join(",", app.Form.bp.liveb.l.Take(64)));
-                Assert.True(Pixels(app.UI(() => new System.Drawing.Bitmap(app.Get<ImageProcessing>("imp").b))).Distinct().Count() > 1);
+                Assert.True(App.WaitFor(() => Pixels(app.UI(() => new System.Drawing.Bitmap(app.Get<ImageProcessing>("imp").b))).Distinct().Count() > 1));
             }
         }
 

@@ -19,6 +19,8 @@ namespace HermesView.Tests
         private readonly ConcurrentQueue<string> answers = new ConcurrentQueue<string>();
         private readonly System.Threading.Timer poll;
         private int busy;
+        private Form seen;
+        private DateTime seenAt;
 
         public Dialogs()
         {
@@ -40,8 +42,15 @@ namespace HermesView.Tests
             try
             {
                 Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                if (dialog != seen)
+                {
+                    seen = dialog;
+                    seenAt = DateTime.Now;
+                }
+                // A user reads the dialog first; Mono's file dialog also deadlocks when closed
+                // while its file view is still being filled.
                 string reply;
-                if (dialog == null || !answers.TryDequeue(out reply))
+                if (dialog == null || DateTime.Now - seenAt < TimeSpan.FromMilliseconds(300) || !answers.TryDequeue(out reply))
                     return;
                 dialog.BeginInvoke(new Action(() =>
                 {
