@@ -21,6 +21,7 @@ namespace HermesView.Tests
         private int busy;
         private Form seen;
         private DateTime seenAt;
+        private bool answered;
 
         public Dialogs()
         {
@@ -46,12 +47,15 @@ namespace HermesView.Tests
                 {
                     seen = dialog;
                     seenAt = DateTime.Now;
+                    answered = false;
                 }
                 // A user reads the dialog first; Mono's file dialog also deadlocks when closed
-                // while its file view is still being filled.
+                // while its file view is still being filled. A dialog still closing after its
+                // answer keeps the next answer for the next dialog.
                 string reply;
-                if (dialog == null || DateTime.Now - seenAt < TimeSpan.FromMilliseconds(300) || !answers.TryDequeue(out reply))
+                if (dialog == null || answered || DateTime.Now - seenAt < TimeSpan.FromMilliseconds(300) || !answers.TryDequeue(out reply))
                     return;
+                answered = true;
                 dialog.BeginInvoke(new Action(() =>
                 {
                     FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);

@@ -126,7 +126,7 @@ namespace HermesView.Tests
                 // The slider shows FLIM frame and step: index 13 of 10 steps is frame 2, step 4.
                 app.Set("hbImSlide", "Value", 13);
                 app.Call("hbImSlide_Scroll");
-                Assert.Equal("FLIM Frame number:  2\nFLIM step: 4", app.UI(() => app.Get<Label>("lActualFrame").Text));
+                Assert.True(App.WaitFor(() => app.UI(() => app.Get<Label>("lActualFrame").Text) == "FLIM Frame number:  2\nFLIM step: 4"));
 
                 app.UI(() => Field<RadioButton>(flim, "rbLog").Checked = true);
                 Assert.Equal(AxisType.Log, app.UI(() => graph.GraphPane.YAxis.Type));
