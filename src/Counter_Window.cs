@@ -88,11 +88,18 @@ namespace HermesView
         private void trackBar1_Scroll(object sender, EventArgs e)
         {
             // Unlike the up/down handlers, this does not check parent.disableEvents.
+            parent.SendUpdateBitmapSettings();
+        }
+
+        /// <summary>
+        /// The colour bar follows every change of the slider, also one made in code such as Reset
+        /// BW Level, which raises no Scroll event.
+        /// </summary>
+        private void trackBar1_ValueChanged(object sender, EventArgs e)
+        {
             cb.UpdateColorBar(trackBar1.Value);
             pbLUT.BackgroundImage = cb.LUT;
             pbLUT.Refresh();
-
-            parent.SendUpdateBitmapSettings();
         }
 
         public int GetGammaValue()

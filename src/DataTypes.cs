@@ -948,11 +948,11 @@ namespace HermesView
                     {
                         if (!parent.demo_mode)
                         {
-                            // Negative codes other than -16, -18 and -6 stop the timer for good
-                            // before the error handler is told, so no further tick touches the
-                            // device. The three listed codes only update the status bar, and
+                            // Negative codes other than -16, -18, -6 and -12 stop the timer for
+                            // good before the error handler is told, so no further tick touches
+                            // the device. The four listed codes only update the status bar, and
                             // refreshing goes on.
-                            if (ok.ErrorCode < 0 && ok.ErrorCode != -16 && ok.ErrorCode != -18 && ok.ErrorCode != -6)
+                            if (ok.ErrorCode < 0 && ok.ErrorCode != -16 && ok.ErrorCode != -18 && ok.ErrorCode != -6 && ok.ErrorCode != -12)
                             {
                                 //then we update with error,stop calling this function anymore!
                                 //call ErrorHandler:
@@ -963,7 +963,7 @@ namespace HermesView
                                 refresh_timer.Dispose();
                                 callback.Invoke(this, args);
                             }
-                            else if (ok.ErrorCode == -18 || ok.ErrorCode == -6 || ok.ErrorCode == -16)
+                            else if (ok.ErrorCode == -18 || ok.ErrorCode == -6 || ok.ErrorCode == -16 || ok.ErrorCode == -12)
                             {
                                 dbevents.TryGetValue(GUIState.Error, out callback);
                                 ErrorArgs args = new ErrorArgs();
@@ -1058,7 +1058,7 @@ namespace HermesView
                         //directly from Hermes as 16 bpp
                         for (int i = 0; i < Npixels; i++)
                         {
-                            if (ok.Signed_data == State.ON)
+                            if (ok.Signed_data != State.ON)
                             {
                                 buft[i] = *(ushort*)(a + SnapSteps + i * 2);
                                 if (Ncounters > 1)
@@ -1095,7 +1095,7 @@ namespace HermesView
                         for (int i = 0; i < Npixels / 2; i++)
                         {
 
-                            if (ok.Signed_data == State.ON)
+                            if (ok.Signed_data != State.ON)
                             {
                                 h = *(ushort*)(a + SnapSteps + i * 2);
                                 buft[2 * i + 1] = (h & 0xFF00) >> 8;

@@ -396,7 +396,7 @@ namespace HermesView {
 
         private void bClose_Click(object sender, System.EventArgs e) {
             bool response = true;
-            if (SnapNFrames > 0 && bp.ErrorCode != 0) {
+            if (SnapNFrames > 0 && bp.ErrorCode == 0) {
                 response = MessageBox.Show("The acquired data were not saved. If you continue, the saved data will be lost. \nDo you want to quit the program?",
                     "HermesView", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.Yes ? true : false;
             }

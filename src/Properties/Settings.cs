@@ -4,7 +4,7 @@ namespace HermesView.Properties
 {
     /// <summary>
     /// User settings written by Save settings and read by Recall settings. Each default is the
-    /// designer value of the control it belongs to.
+    /// value its control has at start: the one HermesView sets there, else the designer value.
     /// </summary>
     internal sealed class Settings : ApplicationSettingsBase
     {
@@ -56,7 +56,7 @@ namespace HermesView.Properties
         }
 
         [UserScopedSetting]
-        [DefaultSettingValue("10000")]
+        [DefaultSettingValue("5200")]
         public int ExpTimeNorm
         {
             get { return (int)this["ExpTimeNorm"]; }
@@ -64,7 +64,7 @@ namespace HermesView.Properties
         }
 
         [UserScopedSetting]
-        [DefaultSettingValue("10000")]
+        [DefaultSettingValue("5200")]
         public int HwIntegAdv
         {
             get { return (int)this["HwIntegAdv"]; }
@@ -80,7 +80,7 @@ namespace HermesView.Properties
         }
 
         [UserScopedSetting]
-        [DefaultSettingValue("1")]
+        [DefaultSettingValue("5")]
         public int HwBinningNorm
         {
             get { return (int)this["HwBinningNorm"]; }

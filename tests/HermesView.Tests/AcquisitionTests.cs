@@ -29,10 +29,17 @@ namespace HermesView.Tests
                 Assert.Equal(10, buf.l.Select(f => string.Join(",", f)).Distinct().Count());
                 Assert.NotEqual(buf.l[0], buf.l2[0]);
                 Assert.False(buf.Im16Bit);
+                // Counters 2 and 3 are read as signed only with Signed data ticked, as live does.
+                Assert.Equal(255, buf.l2[0].Max());
+                Assert.Equal(255, buf.l3[0].Max());
                 Assert.Equal("Bit per pixel: 8", app.UI(() => app.Get<Label>("lBitPixel").Text));
                 Assert.Equal("Frame number:  1", app.UI(() => app.Get<Label>("lActualFrame").Text));
                 Assert.Equal("Snap file size: 0.06 MiB", app.UI(() => app.Get<Label>("lFileSize").Text));
                 Assert.True(App.WaitFor(() => Pixels(app.UI(() => new System.Drawing.Bitmap(app.Get<ImageProcessing>("imp").b))).Distinct().Count() > 1));
+                app.Set("cbSignedData", "Checked", true);
+                app.Dialogs.Queue("OK");
+                app.Snap(10);
+                Assert.True(app.Form.bp.bufl.l2[0].Min() < 0);
             }
         }
 
@@ -75,9 +82,16 @@ namespace HermesView.Tests
         public void ContinuousAcquisitionRecordsAGrowingFileUntilStopped()
         {
             string name = Path.Combine(App.Folder, "contacq");
-            using (var app = new App())
+            using (var app = new App("-12", "HermesContAcqToFileStart"))
             {
+                // A file that can't be created is reported and the form goes back to idle.
                 File.Delete(name + ".hrm");
+                app.Dialogs.Queue("Save", "OK");
+                app.Call("bContAcq_Click");
+                Assert.True(App.WaitFor(() => app.Dialogs.Messages.Count == 1 && app.Form.State == GUIState.Idle));
+                Assert.Contains("The output file can not be created.", app.Dialogs.Messages[0]);
+                Assert.True(app.UI(() => app.Get<Button>("bClose").Enabled));
+
                 app.Dialogs.Queue("Save");
                 app.Call("bContAcq_Click");
                 Assert.True(App.WaitFor(() => app.Form.State == GUIState.ContAcq && File.Exists(name + ".hrm")));
@@ -102,6 +116,13 @@ namespace HermesView.Tests
                 File.Delete(name + ".hrm");
                 app.Set("cbForce8bit", "Checked", true);
                 app.Snap(4);
+                // A file that can't be created is reported, and the next save works.
+                Environment.SetEnvironmentVariable("HERMES_STUB_ERROR", "-12");
+                Environment.SetEnvironmentVariable("HERMES_STUB_ERROR_AT", "HermesSaveImgDisk");
+                app.Dialogs.Queue("Save", "OK");
+                app.Call("bSave_Click");
+                Assert.True(App.WaitFor(() => app.Dialogs.Messages.Count == 1 && app.Form.State == GUIState.Idle));
+                Assert.Contains("The output file can not be created.", app.Dialogs.Messages[0]);
                 app.Dialogs.Queue("Save");
                 app.Call("bSave_Click");
                 Assert.True(App.WaitFor(() => File.Exists(name + ".ome.tiff")));

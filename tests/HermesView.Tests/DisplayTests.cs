@@ -44,19 +44,24 @@ namespace HermesView.Tests
                 Assert.Contains(tip, app.Form.bp.bufl.l[0].Select(v => v.ToString()));
 
                 // Gamma: the colour bar and the picture follow the slider.
-                string bar = app.UI(() => ((Bitmap)Field<PictureBox>(c, "pbLUT").BackgroundImage).GetPixel(5, 128).ToString());
-                string before = Picture(app);
-                app.UI(() => { c.trackBar1.Value = 250; c.GetType().GetMethod("trackBar1_Scroll", All).Invoke(c, new object[] { c, EventArgs.Empty }); });
-                Assert.NotEqual(bar, app.UI(() => ((Bitmap)Field<PictureBox>(c, "pbLUT").BackgroundImage).GetPixel(5, 128).ToString()));
+                Func<string> bar = () => app.UI(() => ((Bitmap)Field<PictureBox>(c, "pbLUT").BackgroundImage).GetPixel(5, 128).ToString());
+                Action drag = () => app.UI(() => { c.trackBar1.Value = 250; c.GetType().GetMethod("trackBar1_Scroll", All).Invoke(c, new object[] { c, EventArgs.Empty }); });
+                string linear = bar(), before = Picture(app);
+                drag();
+                Assert.NotEqual(linear, bar());
                 Assert.True(App.WaitFor(() => Picture(app) != before));
 
-                // Auto BW level takes the frame's range; reset puts the full range back.
+                // Auto BW level takes the frame's range; reset puts the full range back. Both put
+                // the gamma, and with it the colour bar, back to linear.
                 app.Set("cbEqualizer", "Checked", true);
                 app.Call("cbEqualizer_Click");
                 int[] frame = app.Form.bp.bufl.l[0];
                 Assert.True(App.WaitFor(() => app.UI(() => c.udMinValue.Value) == frame.Min() && app.UI(() => c.udMaxValue.Value) == frame.Max()));
+                Assert.Equal(linear, bar());
+                drag();
                 app.Call("cbResetLevel_Click");
                 Assert.True(App.WaitFor(() => app.UI(() => c.udMinValue.Value) == 0 && app.UI(() => c.udMaxValue.Value) == 255));
+                Assert.Equal(linear, bar());
 
                 // Flip X mirrors the picture; flipping back restores it.
                 app.UI(() => app.Form.SendUpdateBitmapSettings());
@@ -153,12 +158,17 @@ namespace HermesView.Tests
                 app.Set("udLen1", "Value", 33m);
                 app.Set("cbFlipVertical", "Checked", true);
                 app.Set("comboSyncIn", "SelectedIndex", 1);
+                app.Set("hbHoldoff", "Value", 62);
                 app.Call("bSaveSettings_Click");
             }
             using (var app = new App())
             {
                 Assert.Equal(1000m, app.UI(() => app.Get<NumericUpDown>("nFramesNorm").Value));
+                int sent = 0;
+                app.Form.bp.ok.UpdateHoldOff += (s, e) => sent = ((OKelly.UpdateHoldOffArgs)e).HoldOff;
                 app.Call("bRecallSettings_Click");
+                Assert.Equal("310 ns", app.UI(() => app.Get<Label>("lHoldoff").Text));
+                Assert.True(App.WaitFor(() => sent == 62));
                 Assert.Equal(77m, app.UI(() => app.Get<NumericUpDown>("nFramesNorm").Value));
                 Assert.Equal(33m, app.UI(() => app.Get<NumericUpDown>("udLen1").Value));
                 Assert.True(app.UI(() => app.Form.cbFlipVertical.Checked));
@@ -174,6 +184,13 @@ namespace HermesView.Tests
             using (var app = new App())
             {
                 app.Snap(2);
+                // Unsaved frames: No keeps the program, Yes ends it.
+                app.Dialogs.Queue("No");
+                app.Call("bClose_Click");
+                Assert.Contains("The acquired data were not saved", app.Dialogs.Messages[0]);
+                System.Threading.Thread.Sleep(300);
+                Assert.False(app.Closed);
+                app.Dialogs.Queue("Yes");
                 app.Call("bClose_Click");
                 Assert.True(App.WaitFor(() => app.Closed));
             }
