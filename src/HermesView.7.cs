@@ -165,11 +165,8 @@ namespace HermesView
             cbEnDTC.Checked = Properties.Settings.Default.EnDTC;
             hbHoldoff.Value = Properties.Settings.Default.Holdoff;
             lHoldoff.Text = bp.ok.GetHoldOff((ushort)(hbHoldoff.Value)) + " ns";
-            // Setting the value raises no Scroll event, so the hold-off is sent here as Load does.
-            cfg_cmd = new BufferSettings(GUIState.UpdateHoldOff);
-            cfg_cmd.SetReturnState(State);
-            cfg_cmd.HoldOff = (ushort)hbHoldoff.Value;
-            bp.SetViewMode(cfg_cmd);
+            // Setting the value raises no Scroll event; the end of a scroll sends the hold-off.
+            hbHoldoff_Scroll(hbHoldoff, new ScrollEventArgs(ScrollEventType.EndScroll, hbHoldoff.Value));
 
             cbSyncOut.Checked = Properties.Settings.Default.SyncOut;
             // Both radio buttons come from one flag: true means frame sync and false means gate
