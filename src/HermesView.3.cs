@@ -200,6 +200,7 @@ namespace HermesView {
                     // Only after the user confirms a lower light level is the protection reset.
                     // Otherwise the program closes, and a power cycle is needed to clear it.
                     bp.ok.ResetOverCurrent(); //reset internal protection
+                    bp.ErrorCode = HermesReturn.OK;
                 }
                 else {
                     Application.Exit();

@@ -60,9 +60,18 @@ namespace HermesView.Tests
             {
                 Assert.Contains("Error Code: -16", app.Dialogs.Messages[0]);
                 Assert.Equal(0, app.Form.bp.ok.ErrorCode);
+                app.Set("cbForce8bit", "Checked", true);
                 app.Call("bLive_Click");
                 Assert.True(App.WaitFor(() => app.Form.State == GUIState.Live));
                 Assert.True(app.LiveFramesArrive());
+                app.Call("bLive_Click");
+                Assert.True(App.WaitFor(() => app.Form.State == GUIState.Idle_afterLive));
+                // The camera works after the reset, so Close asks about the held frames.
+                app.Snap(5);
+                app.Dialogs.Queue("No");
+                app.Call("bClose_Click");
+                Assert.Contains("The acquired data were not saved", app.Dialogs.Messages[1]);
+                Assert.False(app.Closed);
             }
         }
     }
