@@ -164,8 +164,7 @@ namespace HermesView
 
             cbEnDTC.Checked = Properties.Settings.Default.EnDTC;
             hbHoldoff.Value = Properties.Settings.Default.Holdoff;
-            lHoldoff.Text = bp.ok.GetHoldOff((ushort)(hbHoldoff.Value)) + " ns";
-            // Setting the value raises no Scroll event; the end of a scroll sends the hold-off.
+            // Setting the value raises no Scroll event; an end of scroll shows and sends the hold-off.
             hbHoldoff_Scroll(hbHoldoff, new ScrollEventArgs(ScrollEventType.EndScroll, hbHoldoff.Value));
 
             cbSyncOut.Checked = Properties.Settings.Default.SyncOut;
