@@ -327,7 +327,7 @@ namespace HermesView
             {
              // Below one screen pixel per cell, the picture bounds stay as they are and zoom falls
              // back to 1.
-             if (Math.Min(14 * (this.Width - 119) / (14 * (pictureWidth)), 14 * (this.Height - 75) / (14 * 32)) > 0)
+             if (Math.Min(14 * (this.Width - 119) / (14 * (pictureHeight)), 14 * (this.Height - 75) / (14 * 32)) > 0)
              {
                  // The 14 factors cancel, so zoom is min((Width - 119) / rows, (Height - 75) / 32)
                  // in integer steps, where 448 = 14 * 32. A 1015 x 523 window with 64 rows gives
@@ -345,7 +345,7 @@ namespace HermesView
             }
             else
             {
-                if (Math.Min(14 * (this.Width - 119) / (14 * 32), 14 * (this.Height - 75) / (14 * pictureWidth)) > 0)
+                if (Math.Min(14 * (this.Width - 119) / (14 * 32), 14 * (this.Height - 75) / (14 * pictureHeight)) > 0)
                 {
                     zoom = Math.Min(14 * (this.Width - 119) / (14 * 32), 14 * (this.Height - 75) / (14 * pictureHeight));
 
@@ -375,6 +375,12 @@ namespace HermesView
             vFlip = parent.cbFlipVertical.Checked;
             hFlip = !parent.cbFlipHoriz.Checked;
             rotation = !parent.rotation;
+
+            if (parent.cbSubarray.Checked)
+            {
+                Rmax = (int)parent.udRows.Value;
+                maxCam = (int)parent.udRows.Value;
+            }
 
             // Each open plot takes the click for its own active slot. With both plots open, the
             // click is applied to both.
@@ -408,25 +414,25 @@ namespace HermesView
                         else if (vFlip && (hFlip == false))
                         {
                             parent.flim.pixelx[activeGraph] = (e.X / zoom) - arrayFirstCol + 1;
-                            parent.flim.pixely[activeGraph] = (parent.cbHalfArray.Checked ? 32 : 64) - (e.Y / zoom) - arrayFirstRow;
+                            parent.flim.pixely[activeGraph] = maxCam - (e.Y / zoom) - arrayFirstRow;
                         }
                         else
                         {
                             parent.flim.pixelx[activeGraph] = (32 - (e.X / zoom) - arrayFirstCol);
-                            parent.flim.pixely[activeGraph] = (parent.cbHalfArray.Checked ? 32 : 64) - (e.Y / zoom) - arrayFirstRow;
+                            parent.flim.pixely[activeGraph] = maxCam - (e.Y / zoom) - arrayFirstRow;
                         }
                     }
                 }
                 else
                 {
-                    if (e.X / zoom >= (parent.cbHalfArray.Checked ? 32 : 64) - (Rmax) &&
-                        e.X / zoom <= (parent.cbHalfArray.Checked ? 32 : 64) - (Rmin) &&
+                    if (e.X / zoom >= maxCam - (Rmax) &&
+                        e.X / zoom <= maxCam - (Rmin) &&
                         e.Y / zoom >= Cmin - 1 && e.Y / zoom <= Cmax - 1)
                     {
                         // Rotated layout: X selects the row and Y selects the column.
                         if ((vFlip == false) && (hFlip == false))
                         {
-                            parent.flim.pixely[activeGraph] = (parent.cbHalfArray.Checked ? 32 : 64) - (e.X / zoom) - arrayFirstRow;
+                            parent.flim.pixely[activeGraph] = maxCam - (e.X / zoom) - arrayFirstRow;
                             parent.flim.pixelx[activeGraph] = (e.Y / zoom) - arrayFirstCol + 1;
                         }
                         else if ((vFlip == false) && hFlip)
@@ -436,7 +442,7 @@ namespace HermesView
                         }
                         else if (vFlip && (hFlip == false))
                         {
-                            parent.flim.pixely[activeGraph] = (parent.cbHalfArray.Checked ? 32 : 64) - (e.X / zoom) - arrayFirstRow;
+                            parent.flim.pixely[activeGraph] = maxCam - (e.X / zoom) - arrayFirstRow;
                             parent.flim.pixelx[activeGraph] = (32 - (e.Y / zoom) - arrayFirstCol);
                         }
                         else
@@ -483,24 +489,24 @@ namespace HermesView
                         else if (vFlip && (hFlip == false))
                         {
                             parent.countsTime.pixelx[activeGraph] = (e.X / zoom) - arrayFirstCol + 1;
-                            parent.countsTime.pixely[activeGraph] = (parent.cbHalfArray.Checked ? 32 : 64) - (e.Y / zoom) - arrayFirstRow;
+                            parent.countsTime.pixely[activeGraph] = maxCam - (e.Y / zoom) - arrayFirstRow;
                         }
                         else
                         {
                             parent.countsTime.pixelx[activeGraph] = (32 - (e.X / zoom) - arrayFirstCol);
-                            parent.countsTime.pixely[activeGraph] = (parent.cbHalfArray.Checked ? 32 : 64) - (e.Y / zoom) - arrayFirstRow;
+                            parent.countsTime.pixely[activeGraph] = maxCam - (e.Y / zoom) - arrayFirstRow;
                         }
                     }
                 }
                 else
                 {
-                    if (e.X / zoom >= (parent.cbHalfArray.Checked ? 32 : 64) - (Rmax) &&
-                        e.X / zoom <= (parent.cbHalfArray.Checked ? 32 : 64) - (Rmin) &&
+                    if (e.X / zoom >= maxCam - (Rmax) &&
+                        e.X / zoom <= maxCam - (Rmin) &&
                         e.Y / zoom >= Cmin - 1 && e.Y / zoom <= Cmax - 1)
                     {
                         if ((vFlip == false) && (hFlip == false))
                         {
-                            parent.countsTime.pixely[activeGraph] = (parent.cbHalfArray.Checked ? 32 : 64) - (e.X / zoom) - arrayFirstRow;
+                            parent.countsTime.pixely[activeGraph] = maxCam - (e.X / zoom) - arrayFirstRow;
                             parent.countsTime.pixelx[activeGraph] = (e.Y / zoom) - arrayFirstCol + 1;
                         }
                         else if ((vFlip == false) && hFlip)
@@ -510,7 +516,7 @@ namespace HermesView
                         }
                         else if (vFlip && (hFlip == false))
                         {
-                            parent.countsTime.pixely[activeGraph] = (parent.cbHalfArray.Checked ? 32 : 64) - (e.X / zoom) - arrayFirstRow;
+                            parent.countsTime.pixely[activeGraph] = maxCam - (e.X / zoom) - arrayFirstRow;
                             parent.countsTime.pixelx[activeGraph] = (32 - (e.Y / zoom) - arrayFirstCol);
                         }
                         else
@@ -542,7 +548,7 @@ namespace HermesView
                     // Unset (-1) marks are overwritten here, so painting changes markxGraph and
                     // markyGraph.
                     if (markyGraph[i] < 0) markyGraph[i] = 0;
-                    if (markxGraph[i] < 0) markxGraph[i] = (parent.cbHalfArray.Checked) ? (31) * zoom : (63) * zoom;
+                    if (markxGraph[i] < 0) markxGraph[i] = (parent.cbHalfArray.Checked) ? (31) : (63);
 
                     // FLIM marks are drawn in every counter window whose slot is active, unlike
                     // the counts-over-time marks below.
@@ -559,7 +565,7 @@ namespace HermesView
                 for (int i = 0; i < 6; i++)
                 {
                     if (markyGraph[i] < 0) markyGraph[i] = 0;
-                    if (markxGraph[i] < 0) markxGraph[i] = (parent.cbHalfArray.Checked) ? (31) * zoom : (63) * zoom;
+                    if (markxGraph[i] < 0) markxGraph[i] = (parent.cbHalfArray.Checked) ? (31) : (63);
 
                     if (parent.countsTime.counter[i] == counter_number)
                     {

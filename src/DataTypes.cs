@@ -561,10 +561,8 @@ namespace HermesView
                                     {
                                         ok.Stop_Cont_Acq();
                                     }
-
-                                    // The in-progress flag is cleared only outside demo mode.
-                                    bitargs.ContAcqInProgress = false;
                                 }
+                                bitargs.ContAcqInProgress = false;
                                 break;
 
                             //Get the frames from Hermes and process them to store the [NFrames][Npixels] bitmaps with n counters
@@ -823,7 +821,7 @@ namespace HermesView
                                 if (EventUpdateLabels != null)
                                     EventUpdateLabels.Invoke(this, null);
 
-                                if (bitargs.Live)
+                                if (!parent.demo_mode && bitargs.Live)
                                     ok.LiveMode_ON();
                                 break;
 

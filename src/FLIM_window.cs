@@ -134,8 +134,8 @@ namespace HermesView
             }
 
             // Without Accumulate every call starts from an empty pane. With it the curves stay and
-            // are summed below.
-            if ((cbAccumulate.Checked == false) || (reset_graph == true))
+            // are summed below, unless the number of series has changed.
+            if ((cbAccumulate.Checked == false) || (reset_graph == true) || (graph.GraphPane.CurveList.Count != flimdata.Length))
             {
                 graph.GraphPane.CurveList.Clear();
             }

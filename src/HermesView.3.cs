@@ -220,6 +220,7 @@ namespace HermesView {
                     + "\n\nDo you want to start DEMO mode?", "HermesView"
                     , MessageBoxButtons.YesNo, MessageBoxIcon.Error) == DialogResult.No) {
                     Application.Exit();
+                    return;
                 }
                 else {
                     // In demo mode no camera commands are sent for versions, holdoff or gate

@@ -20,9 +20,6 @@ namespace HermesView
             // the buttons nor the view mode.
             if(SnapNFrames > 0)
             {
-                // The slider is disabled while playing so manual scrolling cannot fight the replay
-                // index; it is re-enabled when play stops.
-                hbImSlide.Enabled = !bPlay.Checked;                  
                 BufferSettings myBufferSettings = new BufferSettings(GUIState.Play);
                 if (bPlay.Checked)
                 {
@@ -44,6 +41,10 @@ namespace HermesView
                     bPlay.BackgroundImage = global::HermesView.Properties.Resources.play;
                     myBufferSettings.rep.Set((uint)SnapNFrames, ControlReplay.Idle, bp.bufl.rep.curr_idx, bp.bufl.rep.ContReplay);
                 }         
+                // The slider is disabled while playing so manual scrolling cannot fight the replay
+                // index; it is re-enabled when play stops. It is set after unchecking reverse play,
+                // whose handler re-enables it.
+                hbImSlide.Enabled = !bPlay.Checked;                  
                 bp.SetViewMode(myBufferSettings); 
             }
         }
@@ -422,8 +423,6 @@ namespace HermesView
          {
             if (SnapNFrames > 0)
             {
-                hbImSlide.Enabled = !bPlayRev.Checked;
-                
                 BufferSettings myBufferSettings = new BufferSettings(GUIState.Play);
                 if (bPlayRev.Checked)
                 {
@@ -444,6 +443,7 @@ namespace HermesView
                     myBufferSettings.rep.Set((uint)SnapNFrames, ControlReplay.Idle, bp.bufl.rep.curr_idx, bp.bufl.rep.ContReplay);
                 }
                 
+                hbImSlide.Enabled = !bPlayRev.Checked;
                 bp.SetViewMode(myBufferSettings); 
             }
         }        

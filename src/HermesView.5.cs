@@ -181,10 +181,10 @@ namespace HermesView
         private void nFLIMsteps_ValueChanged(object sender, System.EventArgs e)
         {
             // Rule: start + shift * steps must not exceed 500. Example: start 100, shift 10, steps
-            // 50 gives 600, so steps is cut to (500 - 100) / 10 = 40.
+            // 50 gives 600, so steps is cut to (500 - 100) / 10 = 40, rounded down to a whole step.
             if (nFLIMstart.Value + nFLIMshift.Value * nFLIMsteps.Value > 500)
             {
-                nFLIMsteps.Value = (500 - nFLIMstart.Value) / nFLIMshift.Value;
+                nFLIMsteps.Value = Math.Floor((500 - nFLIMstart.Value) / nFLIMshift.Value);
             }
             // Frames times steps stays within MAX_IM16BIT. Example: with 40 steps the frame limit
             // is MAX_IM16BIT / 40.
@@ -275,8 +275,8 @@ namespace HermesView
             if (nFLIMstart.Value + nFLIMshift.Value * nFLIMsteps.Value > 500)
             {
                 // Same 500 rule, solved for shift. Example: start 100, steps 40, shift 12 gives
-                // 580, so shift becomes (500 - 100) / 40 = 10.
-                nFLIMshift.Value = (500 - nFLIMstart.Value) / nFLIMsteps.Value;
+                // 580, so shift becomes (500 - 100) / 40 = 10, rounded down.
+                nFLIMshift.Value = Math.Floor((500 - nFLIMstart.Value) / nFLIMsteps.Value);
             }            
             sendCommandsBPProcess();
             SendUpdateBitmapSettings();
@@ -622,7 +622,7 @@ namespace HermesView
                 if (form.Text == "Counter 3")
                     this.SetBounds(x - this.Width - form.Width*2, y, this.Width, this.Height);
                 if (form.Text == "FLIM preview")
-                    this.SetBounds(x - this.Width - form.Width, y, this.Width, this.Height);
+                    this.SetBounds(x - this.Width - c.Width, y, this.Width, this.Height);
             }
             if (form.Text == "Counts vs Time")
             {

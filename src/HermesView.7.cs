@@ -141,7 +141,8 @@ namespace HermesView
             udNcounters.Value = Properties.Settings.Default.Ncounters;
             nFramesNorm.Value = Properties.Settings.Default.NFramesNorm;
             nFramesAdv.Value = Properties.Settings.Default.NFramesAdv;
-            hbExpTimeNorm.Value = Properties.Settings.Default.ExpTimeNorm;
+            // A value saved in another array mode is kept within the current limits.
+            hbExpTimeNorm.Value = Math.Min(Math.Max(Properties.Settings.Default.ExpTimeNorm, hbExpTimeNorm.Minimum), hbExpTimeNorm.Maximum);
             hbHwIntegAdv.Value = Properties.Settings.Default.HwIntegAdv;
             nBinnAdv.Value = Properties.Settings.Default.HwBinningAdv;
             nBinnNorm.Value = Properties.Settings.Default.HwBinningNorm;

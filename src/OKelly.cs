@@ -527,6 +527,8 @@ namespace HermesView
     public void LiveMode_ON()
     {
       Return_State = HermesLiveSetModeON(Hermes);
+      ErrorCode = (int)Return_State;
+      if ((int)Return_State < 0) return;
       isLiveON = true;
     }
 

@@ -56,6 +56,13 @@ namespace HermesView.Tests
                 int p0 = plot.pixely[0] * 32 + plot.pixelx[0], p2 = plot.pixely[2] * 32 + plot.pixelx[2];
                 Assert.Equal(buf.l.Select(f => (double)f[p0]), Enumerable.Range(0, 20).Select(i => Curves(app)[0].Points[i].Y));
                 Assert.Equal(buf.l2.Select(f => (double)f[p2]), Enumerable.Range(0, 20).Select(i => Curves(app)[1].Points[i].Y));
+
+                // In a 4-row sub-array with flipped rows, the clicked row is mirrored within the 4 rows.
+                app.Set("cbSubarray", "Checked", true);
+                app.Set("udRows", "Value", 4m);
+                app.Set("cbFlipHoriz", "Checked", true);
+                ClickPixel(app, app.Form.c, 1, 5);
+                Assert.Equal(2, plot.pixely[plot.activeGraph]);
             }
         }
     }

@@ -159,6 +159,8 @@ namespace HermesView.Tests
                 app.Set("cbFlipVertical", "Checked", true);
                 app.Set("comboSyncIn", "SelectedIndex", 1);
                 app.Set("hbHoldoff", "Value", 62);
+                app.Set("cbSubarray", "Checked", true);
+                app.Set("udRows", "Value", 4m);
                 app.Call("bSaveSettings_Click");
             }
             using (var app = new App())
@@ -173,7 +175,11 @@ namespace HermesView.Tests
                 Assert.Equal(33m, app.UI(() => app.Get<NumericUpDown>("udLen1").Value));
                 Assert.True(app.UI(() => app.Form.cbFlipVertical.Checked));
                 Assert.Equal(1, app.UI(() => app.Get<ComboBox>("comboSyncIn").SelectedIndex));
+                // The sub-array's short exposure is recalled while the form is in full-chip mode.
+                Assert.True(app.UI(() => app.Get<CheckBox>("cbSubarray").Checked));
+                Assert.Equal(4m, app.UI(() => app.Get<NumericUpDown>("udRows").Value));
                 app.Set("comboSyncIn", "SelectedIndex", 0);
+                app.Set("cbSubarray", "Checked", false);
                 app.Call("bSaveSettings_Click");
             }
         }
