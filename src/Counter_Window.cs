@@ -67,10 +67,10 @@ namespace HermesView
             picture.Refresh();
         }
 
-        public void SetPictureBound(int width, int heigth)
+        public void SetPictureBound(int width, int height)
         {
             picture.Width = width;
-            picture.Height = heigth;
+            picture.Height = height;
         }
 
         public void SetMinLabel(int min)

@@ -12,7 +12,7 @@ namespace HermesView
         public int NSum;
         public int Exposure = 0;
         public int NCounters = 1;
-        public bool Advaced_mode;
+        public bool Advanced_mode;
         public bool AlwaysGate;
         public bool BgSubt = false;
         public bool EnDTC;
@@ -173,12 +173,12 @@ namespace HermesView
             ContReplay = false;
         }
 
-        public void Set(uint NFramess, ControlReplay ReplaySettings, uint curr_idxs, bool ContReplays)
+        public void Set(uint nFrames, ControlReplay replaySetting, uint currIdx, bool contReplay)
         {
-            NFrames = NFramess;
-            ReplaySetting = ReplaySettings;
-            curr_idx = curr_idxs;
-            ContReplay = ContReplays;
+            NFrames = nFrames;
+            ReplaySetting = replaySetting;
+            curr_idx = currIdx;
+            ContReplay = contReplay;
         }
 
         /// <summary>
@@ -284,9 +284,9 @@ namespace HermesView
 
         public System.Timers.Timer refresh_timer;
 
-        bool boolrb;
+        bool oneShot;
 
-        public BackgroundProcess(EventHandler EventUpdateWindow, EventHandler EventUpdateLabel, EventHandler EventUpdateBar, Dictionary<GUIState, EventHandler> dbeventss)
+        public BackgroundProcess(EventHandler EventUpdateWindow, EventHandler EventUpdateLabel, EventHandler EventUpdateBar, Dictionary<GUIState, EventHandler> stateEvents)
         {
             
             ok = new OKelly();
@@ -308,7 +308,7 @@ namespace HermesView
             EventEnableButtons = EventUpdateWindow;
             EventUpdateLabels = EventUpdateLabel;
             EventUpdateStatusBars = EventUpdateBar;
-            dbevents = dbeventss;
+            dbevents = stateEvents;
 
             // true marks a one-shot state that returns to its stored return state after one pass.
             // false marks a state that repeats every tick until a new request arrives.
@@ -775,7 +775,7 @@ namespace HermesView
                                     (ushort)viewModeData.NSum,
                                     (ushort)viewModeData.NFrames,
                                     (ushort)viewModeData.NCounters,
-                                    viewModeData.Advaced_mode,
+                                    viewModeData.Advanced_mode,
                                     viewModeData.BgSubt,
                                     viewModeData.EnDTC,
                                     viewModeData.ExtTrigger,
@@ -929,9 +929,9 @@ namespace HermesView
                         // States marked true in dbrollback are one-shot: after one pass the state
                         // returns to the stored return state. FirstExecution is set again so that
                         // the restored state also gets its first-pass callback on the next tick.
-                        if (dbrollback.TryGetValue(viewModeData.State, out boolrb))
+                        if (dbrollback.TryGetValue(viewModeData.State, out oneShot))
                         {
-                            if (boolrb)
+                            if (oneShot)
                             {
                                 viewModeData.RollBackReturnState();
                                 //we allow it to execute one more time for the rollback state:

@@ -64,10 +64,10 @@ namespace HermesView
         /// Any size given here lasts only until the next Resize, which recomputes the graph size
         /// from the client area.
         /// </summary>
-        public void SetGraphBound(int width, int heigth)
+        public void SetGraphBound(int width, int height)
         {
             graph.Width = width;
-            graph.Height = heigth;
+            graph.Height = height;
         }
 
         private void graph_Load(object sender, EventArgs e)

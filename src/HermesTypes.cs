@@ -103,10 +103,10 @@ namespace HermesView
         public GUIState state;
         public bool Data16Bit;
 
-        public SetEnableButtonsArgs(GUIState states, bool Data16Bits)
+        public SetEnableButtonsArgs(GUIState newstate, bool data16Bit)
         {
-            state = states;
-            Data16Bit = Data16Bits;
+            state = newstate;
+            Data16Bit = data16Bit;
         }
     }
 }

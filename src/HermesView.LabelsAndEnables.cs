@@ -236,8 +236,6 @@ namespace HermesView
                     udLen3.Enabled = cbGate3En.Checked;
                     udGap2.Enabled = cbGate3En.Checked;
 
-                    // This default is overwritten below, before it is used.
-                    int Bits = 1;
                     int numCounters = 1;
 
                     // Gate 2 can be enabled only when gate 1 and gate 3 are both unchecked, so at
@@ -288,9 +286,8 @@ namespace HermesView
                         cbEnDTC.Enabled = true;
 
 
-                    // Bits is in bytes per pixel: 2 for 16-bit data and 1 for 8-bit data.
-                    Bits = SEBArgs.Data16Bit ? 2 : 1;
-                    int number = Advanced_mode ? (int)nFramesAdv.Value : (int)nFramesNorm.Value;
+                    int bytesPerPixel = SEBArgs.Data16Bit ? 2 : 1;
+                    int nFrames = Advanced_mode ? (int)nFramesAdv.Value : (int)nFramesNorm.Value;
                    
 
                     // The branches are ordered by priority: FLIM, then fine gates, then coarse
@@ -300,7 +297,7 @@ namespace HermesView
                     {
                         // The FLIM file size counts the FLIM steps, not the counters. With 16-bit
                         // data, 10 frames and 5 steps this is Npixel * 100 bytes.
-                        lFileSize.Text = "FLIM Snap file size: " + ((double)(imp.Npixel * Bits * number * nFLIMsteps.Value) / (1024.0 * 1024.0)).ToString("N2", CultureInfo.CurrentUICulture) + " MiB";
+                        lFileSize.Text = "FLIM Snap file size: " + ((double)(imp.Npixel * bytesPerPixel * nFrames * nFLIMsteps.Value) / (1024.0 * 1024.0)).ToString("N2", CultureInfo.CurrentUICulture) + " MiB";
                         cbSyncOut.Enabled = false;
                         cbGate1En.Enabled = false;
                         cbGate2En.Enabled = false;
@@ -319,7 +316,7 @@ namespace HermesView
                     {
                         // The snap file size is pixels * bytes * frames * counters, shown in MiB.
                         // With 16-bit data, 100 frames and 2 counters this is 400 bytes per pixel.
-                        lFileSize.Text = "Snap file size: " + ((imp.Npixel * Bits * number * numCounters) / (1024.0 * 1024.0)).ToString("N2", CultureInfo.CurrentUICulture) + " MiB";
+                        lFileSize.Text = "Snap file size: " + ((imp.Npixel * bytesPerPixel * nFrames * numCounters) / (1024.0 * 1024.0)).ToString("N2", CultureInfo.CurrentUICulture) + " MiB";
                         cbSyncOut.Enabled = true;
                         cbFLIM.Enabled = false;
                         cbSubarray.Enabled = false;
@@ -336,7 +333,7 @@ namespace HermesView
                     else
                     if (cbCoarseGate1.Checked || cbCoarseGate2.Checked || cbCoarseGate3.Checked)
                     {
-                        lFileSize.Text = "Snap file size: " + ((imp.Npixel * Bits * number * numCounters) / (1024.0 * 1024.0)).ToString("N2", CultureInfo.CurrentUICulture) + " MiB";
+                        lFileSize.Text = "Snap file size: " + ((imp.Npixel * bytesPerPixel * nFrames * numCounters) / (1024.0 * 1024.0)).ToString("N2", CultureInfo.CurrentUICulture) + " MiB";
                         cbSyncOut.Enabled = true;
                         // Coarse gating disables every fine gate checkbox, so the two gating kinds
                         // are never offered together.
@@ -370,7 +367,7 @@ namespace HermesView
                     else
                     if (cbSubarray.Checked)
                     {
-                        lFileSize.Text = "Snap file size: " + ((imp.Npixel * Bits * number * numCounters) / (1024.0 * 1024.0)).ToString("N2", CultureInfo.CurrentUICulture) + " MiB";
+                        lFileSize.Text = "Snap file size: " + ((imp.Npixel * bytesPerPixel * nFrames * numCounters) / (1024.0 * 1024.0)).ToString("N2", CultureInfo.CurrentUICulture) + " MiB";
                         cbSyncOut.Enabled = true;
                         // A subarray excludes FLIM and the second counter.
                         cbFLIM.Enabled = false;
@@ -380,7 +377,7 @@ namespace HermesView
                     else
                     {
 
-                        lFileSize.Text = "Snap file size: " + ((imp.Npixel * Bits * number * numCounters) / (1024.0 * 1024.0)).ToString("N2", CultureInfo.CurrentUICulture) + " MiB";
+                        lFileSize.Text = "Snap file size: " + ((imp.Npixel * bytesPerPixel * nFrames * numCounters) / (1024.0 * 1024.0)).ToString("N2", CultureInfo.CurrentUICulture) + " MiB";
                         cbSyncOut.Enabled = true;
                         cbGate1En.Enabled = true;
                         // Subarray is offered only with a single counter.

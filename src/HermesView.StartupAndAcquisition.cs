@@ -306,7 +306,7 @@ namespace HermesView {
             cfg_cmd.NSum = (ushort)(Advanced_mode ? nBinnAdv.Value : nBinnNorm.Value);
             cfg_cmd.NCounters = (ushort)udNcounters.Value;
             cfg_cmd.SetReturnState(State);
-            cfg_cmd.Advaced_mode = Advanced_mode;
+            cfg_cmd.Advanced_mode = Advanced_mode;
             cfg_cmd.BgSubt = cbBGSubt.Checked;
             cfg_cmd.EnDTC = cbEnDTC.Checked;
             // Any sync input other than index 0 enables the external trigger.

@@ -111,8 +111,8 @@ namespace HermesView
 			// Mirroring moves the window of valid pixels inside the 64-wide frame. For example,
 			// with flipX and a 32-row half array, columns 1..32 stay 1..32, while with endNrow 64
 			// and endCol 32 they become 33..64.
-			if (flipY) { int swapie = startRow; startRow = 33 - endRow; endRow = 33 - swapie; }
-			if (flipX) { int swapie = startCol; startCol = endNrow + 1 - endCol; endCol = endNrow + 1 - swapie; }
+			if (flipY) { int swap = startRow; startRow = 33 - endRow; endRow = 33 - swap; }
+			if (flipX) { int swap = startCol; startCol = endNrow + 1 - endCol; endCol = endNrow + 1 - swap; }
 
 			// The lock must be released with UnlockBits; an exception inside the loops would leave
 			// the bitmap locked.
@@ -189,8 +189,8 @@ namespace HermesView
 			if (SubArray) endCol = NRows;
 			if (HalfArray) endNrow = 32;		  //half array
 			if (SubArray) endNrow = NRows;		  //subarray
-			if (flipY) { int swapie = startRow; startRow = 33 - endRow; endRow = 33 - swapie; }
-			if (flipX) { int swapie = startCol; startCol = endNrow + 1 - endCol; endCol = endNrow + 1 - swapie; }
+			if (flipY) { int swap = startRow; startRow = 33 - endRow; endRow = 33 - swap; }
+			if (flipX) { int swap = startCol; startCol = endNrow + 1 - endCol; endCol = endNrow + 1 - swap; }
 
 			zoomprov = zoom;
 			bd = b.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format24bppRgb);

@@ -224,9 +224,9 @@ namespace HermesView
     public class UpdateHoldOffArgs : EventArgs
     {
       public ushort HoldOff;
-      public UpdateHoldOffArgs(ushort HoldOffs)
+      public UpdateHoldOffArgs(ushort holdOff)
       {
-        HoldOff = HoldOffs;
+        HoldOff = holdOff;
       }
     }
 
@@ -253,29 +253,29 @@ namespace HermesView
       public bool SubArray;
       public ushort NRows;
 
-      public UpdateAllHermesParametersArgs(ushort Exposures, ushort NSums, UInt32 NFramess, ushort NCounterss, bool AdvancedModes, bool BgSubts, bool EnDTCs, bool ExtTriggers, TriggerMode SyncOuts, State HalfArrays, State Force8bits, State Signed_datas, bool FLIMs, ushort FLIMStepss, ushort FLIMShifts, Int16 FLIMStarts, Int16 FLIMLengths, ushort MultiSyncFramess, bool SubArrays, ushort NRowss)
+      public UpdateAllHermesParametersArgs(ushort exposure, ushort nSum, UInt32 nFrames, ushort nCounters, bool advancedMode, bool bgSubt, bool enDTC, bool extTrigger, TriggerMode syncOut, State halfArray, State force8bit, State signedData, bool flim, ushort flimSteps, ushort flimShift, Int16 flimStart, Int16 flimLength, ushort multiSyncFrames, bool subArray, ushort nRows)
       {
-        Exposure = Exposures;
-        NSum = NSums;
-        NFrames = NFramess;
-        NCounters = NCounterss;
-        AdvancedMode = AdvancedModes;
-        BgSubt = BgSubts;
-        EnDTC = EnDTCs;
-        ExtTrigger = ExtTriggers;
-        SyncOut = SyncOuts;
+        Exposure = exposure;
+        NSum = nSum;
+        NFrames = nFrames;
+        NCounters = nCounters;
+        AdvancedMode = advancedMode;
+        BgSubt = bgSubt;
+        EnDTC = enDTC;
+        ExtTrigger = extTrigger;
+        SyncOut = syncOut;
 
-        HalfArray = HalfArrays;
-        Force8bit = Force8bits;
-        Signed_data = Signed_datas;
-        FLIM = FLIMs;
-        FLIMSteps = FLIMStepss;
-        FLIMShift = FLIMShifts;
-        FLIMStart = FLIMStarts;
-        FLIMLength = FLIMLengths;
-        MultiSyncFrames = MultiSyncFramess;
-        SubArray = SubArrays;
-        NRows = NRowss;
+        HalfArray = halfArray;
+        Force8bit = force8bit;
+        Signed_data = signedData;
+        FLIM = flim;
+        FLIMSteps = flimSteps;
+        FLIMShift = flimShift;
+        FLIMStart = flimStart;
+        FLIMLength = flimLength;
+        MultiSyncFrames = multiSyncFrames;
+        SubArray = subArray;
+        NRows = nRows;
       }
     }
 
@@ -649,19 +649,19 @@ namespace HermesView
     /// </summary>
     public void ProcessAndLoadBGFrame(ref List<int[]> imlist)
     {
-      double[] ddd = new double[2048];
+      double[] bgFrame = new double[2048];
       for (int ix = 0; ix < imlist.Count; ix++)
       {
         for (int i = 0; i < Npixels; i++)
         {
           if (ix == 0)
           {
-            // The first frame seeds the sum, so no separate clear of ddd is needed.
-            ddd[i] = imlist[ix][i];
+            // The first frame seeds the sum, so no separate clear of bgFrame is needed.
+            bgFrame[i] = imlist[ix][i];
           }
           else
           {
-            ddd[i] = ddd[i] + imlist[ix][i];
+            bgFrame[i] = bgFrame[i] + imlist[ix][i];
           }
         }
       }
@@ -671,8 +671,8 @@ namespace HermesView
         // Math.Round rounds halves to even, so frames of 10 and 11 average to 10.5 and load as 10.
         // With an empty list the division gives NaN, and Convert.ToUInt16 then throws
         // OverflowException. It also throws for averages above 65535 or below zero.
-        ddd[i] = Math.Round(ddd[i] / imlist.Count);
-        Img_UInt16[i] = Convert.ToUInt16(ddd[i]);
+        bgFrame[i] = Math.Round(bgFrame[i] / imlist.Count);
+        Img_UInt16[i] = Convert.ToUInt16(bgFrame[i]);
       }
 
       // The driver reads Img_UInt16, which this loop overwrote. A live frame kept there is lost.
