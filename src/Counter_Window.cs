@@ -2,9 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-
-using ZedGraph;
-
 namespace HermesView
 {
     public partial class Counter_Window : Form

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Timers;
 
 namespace HermesView
 {
@@ -258,7 +257,6 @@ namespace HermesView
         ushort refresh = 50;
         
         private BufferSettings viewModeData;
-        private BufferSettings viewModeDatap;
 
         
         private EventHandler EventEnableButtons;
@@ -301,7 +299,6 @@ namespace HermesView
             liveb.l2 = ok.liveb2;
             liveb.l3 = ok.liveb3;
             viewModeData = new BufferSettings( GUIState.Idle);
-            viewModeDatap = new BufferSettings(GUIState.Idle);
             bitargs = new UpdateBitmapArgs(bufl, liveb);
             barg = new SetEnableButtonsArgs(GUIState.Idle, ok.Is16Bit() );
 

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ZedGraph;
 namespace HermesView
 {
     public partial class HermesView : System.Windows.Forms.Form

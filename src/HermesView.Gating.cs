@@ -1,11 +1,6 @@
-using HermesView.Properties;
 using System;
-using System.Drawing.Imaging;
 using System.Globalization;
-using System.Net.NetworkInformation;
-using System.Net.Sockets;
 using System.Windows.Forms;
-using ZedGraph;
 
 namespace HermesView
 {

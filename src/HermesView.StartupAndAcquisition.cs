@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using System.Threading;
 using ZedGraph;
 using System.Globalization;
 using System.Timers;

@@ -1,10 +1,6 @@
 using System;
-using System.Collections.Concurrent;
-using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
-using System.Reflection;
 using System.Windows.Forms;
-using ZedGraph;
 using System.Globalization;
 
 namespace HermesView

@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
-using System.ComponentModel;
 using System.Windows.Forms;
-using System.Timers;
 using ZedGraph;
 using Label = System.Windows.Forms.Label;
 

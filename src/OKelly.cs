@@ -626,11 +626,6 @@ namespace HermesView
       return total_bytes;
     }
 
-    public HermesReturn Return_state
-    {
-      get; set;
-    }
-
     public void PrepareAcquireNSnaps()
     {
       Return_State = HermesSnapPrepare(Hermes);
