@@ -181,9 +181,9 @@ namespace HermesView
         {
             // Rule: start + shift * steps must not exceed 500. Example: start 100, shift 10, steps
             // 50 gives 600, so steps is cut to (500 - 100) / 10 = 40, rounded down to a whole step.
-            if (nFLIMstart.Value + nFLIMshift.Value * nFLIMsteps.Value > 500)
+            if (nFLIMstart.Value + nFLIMshift.Value * nFLIMsteps.Value > OKelly.MAX_GATE_SHIFT)
             {
-                nFLIMsteps.Value = Math.Floor((500 - nFLIMstart.Value) / nFLIMshift.Value);
+                nFLIMsteps.Value = Math.Floor((OKelly.MAX_GATE_SHIFT - nFLIMstart.Value) / nFLIMshift.Value);
             }
             // Frames times steps stays within MAX_IM16BIT. Example: with 40 steps the frame limit
             // is MAX_IM16BIT / 40.
@@ -212,7 +212,7 @@ namespace HermesView
                 
                 // In FLIM mode the advanced hardware integration cannot go below 1040. The label
                 // below shows the value times 0.01, so 1040 reads 10.4.
-                hbHwIntegAdv.Minimum = 1040;
+                hbHwIntegAdv.Minimum = OKelly.MIN_FRAME;
                 nFLIMLength.Enabled = true; nFLIMshift.Enabled = true; nFLIMstart.Enabled = true; nFLIMsteps.Enabled = true;
                 
                 flim = new FLIM_window();
@@ -246,7 +246,7 @@ namespace HermesView
                 flim.Dispose();
                 flim = null;
                 c.PictureRefresh();
-                hbHwIntegAdv.Minimum = 1;
+                hbHwIntegAdv.Minimum = OKelly.MIN_FRAME_ADV;
                 nFLIMLength.Enabled = false; nFLIMshift.Enabled = false; nFLIMstart.Enabled = false; nFLIMsteps.Enabled = false;
                 nFramesNorm.Maximum = MAX_IM16BIT;
                 nFramesAdv.Maximum = MAX_IM16BIT;
@@ -258,7 +258,7 @@ namespace HermesView
                 UpdateGateSetting(true, (short)udShift1.Value, (ushort)udLen1.Value); 
 
             }
-            lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * 0.01);            
+            lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * OKelly.CLK_PER);            
             sendCommandsBPProcess();
             if (cbFLIM.Checked)
             {
@@ -271,11 +271,11 @@ namespace HermesView
 
         private void nFLIMshift_ValueChanged(object sender, System.EventArgs e)
         {
-            if (nFLIMstart.Value + nFLIMshift.Value * nFLIMsteps.Value > 500)
+            if (nFLIMstart.Value + nFLIMshift.Value * nFLIMsteps.Value > OKelly.MAX_GATE_SHIFT)
             {
                 // Same 500 rule, solved for shift. Example: start 100, steps 40, shift 12 gives
                 // 580, so shift becomes (500 - 100) / 40 = 10, rounded down.
-                nFLIMshift.Value = Math.Floor((500 - nFLIMstart.Value) / nFLIMsteps.Value);
+                nFLIMshift.Value = Math.Floor((OKelly.MAX_GATE_SHIFT - nFLIMstart.Value) / nFLIMsteps.Value);
             }            
             sendCommandsBPProcess();
             SendUpdateBitmapSettings();
@@ -283,10 +283,10 @@ namespace HermesView
 
         private void nFLIMstart_ValueChanged(object sender, System.EventArgs e)
         {
-            if (nFLIMstart.Value + nFLIMshift.Value * nFLIMsteps.Value > 500)
+            if (nFLIMstart.Value + nFLIMshift.Value * nFLIMsteps.Value > OKelly.MAX_GATE_SHIFT)
             {
                 // Same 500 rule, solved for start. Example: shift 10, steps 40 gives start 100.
-                nFLIMstart.Value = 500 - nFLIMshift.Value * nFLIMsteps.Value;
+                nFLIMstart.Value = OKelly.MAX_GATE_SHIFT - nFLIMshift.Value * nFLIMsteps.Value;
             }                           
             sendCommandsBPProcess();
             SendUpdateBitmapSettings();
@@ -297,11 +297,11 @@ namespace HermesView
             // Exposure bounds and steps scale with the counter count. Example: with 2 counters the
             // default is 10400, the minimum 2080, and the label shows 104.
             hbExpTimeNorm.Value = 5200 * (ushort)udNcounters.Value;
-            hbExpTimeNorm.Minimum = 1040 * (ushort)udNcounters.Value;
+            hbExpTimeNorm.Minimum = OKelly.MIN_FRAME * (ushort)udNcounters.Value;
             hbExpTimeNorm.Maximum = 250640 * (ushort)udNcounters.Value;
             hbExpTimeNorm.LargeChange = 10400 * (ushort)udNcounters.Value;
-            hbExpTimeNorm.SmallChange = 1040 * (ushort)udNcounters.Value;
-            lExpTimeNorm.Text = FormatNumber(hbExpTimeNorm.Value * 0.01);
+            hbExpTimeNorm.SmallChange = OKelly.MIN_FRAME * (ushort)udNcounters.Value;
+            lExpTimeNorm.Text = FormatNumber(hbExpTimeNorm.Value * OKelly.CLK_PER);
             // Hardware integration time is 10.4 per active counter.
             lHwIntegNorm.Text = FormatNumber(10.4 * ((ushort)udNcounters.Value));            
             // The frame limit is split across counters, so frames times counters stays within
@@ -394,7 +394,7 @@ namespace HermesView
                 {
                     hbHwIntegAdv.Minimum = 2080;                    
                     sendCommandsBPProcess();
-                    lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * 0.01);
+                    lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * OKelly.CLK_PER);
                 }
             }
             else
@@ -436,9 +436,9 @@ namespace HermesView
                     cbCoarseGate3.Checked == true | cbGate1En.Checked == true |
                     cbGate2En.Checked == true | cbGate3En.Checked == true)
                 {
-                    hbHwIntegAdv.Minimum = 1040;
+                    hbHwIntegAdv.Minimum = OKelly.MIN_FRAME;
                     sendCommandsBPProcess();
-                    lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * 0.01);
+                    lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * OKelly.CLK_PER);
                 }
             }
             if (countsTime != null)
@@ -523,7 +523,7 @@ namespace HermesView
                 {
                     hbHwIntegAdv.Minimum = 3120;
                     sendCommandsBPProcess();
-                    lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * 0.01);
+                    lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * OKelly.CLK_PER);
                 }
             }
             else
@@ -560,7 +560,7 @@ namespace HermesView
                 {
                     hbHwIntegAdv.Minimum = 2080;
                     sendCommandsBPProcess();
-                    lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * 0.01);
+                    lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * OKelly.CLK_PER);
                 }
             }
             if (countsTime != null)

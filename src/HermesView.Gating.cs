@@ -70,14 +70,14 @@ namespace HermesView
 			{
 				// While a gated mode is on, the advanced integration minimum is 1040 per counter,
 				// e.g. 3 counters give a minimum of 3120, shown as 31.2 after the 0.01 scale.
-				this.hbHwIntegAdv.Minimum = 1040 * (int)this.udNcounters.Value;
+				this.hbHwIntegAdv.Minimum = OKelly.MIN_FRAME * (int)this.udNcounters.Value;
 				// Commands are sent only when the gate is enabled; the disable branch only relaxes
 				// the minimum.
 				this.sendCommandsBPProcess();
 			}
 			else
 			{
-				this.hbHwIntegAdv.Minimum = 1;
+				this.hbHwIntegAdv.Minimum = OKelly.MIN_FRAME_ADV;
 			}
 			if (this.cbGate2En.Checked)
 			{
@@ -108,7 +108,7 @@ namespace HermesView
 				this.cbCounter2.Enabled = true;
 				this.cbCounter3.Enabled = true;
 			}
-			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * 0.01);
+			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * OKelly.CLK_PER);
 			// Dual-gate window rule: shift plus width1 times 10 plus gap1 must stay within 400;
 			// width units count ten times the shift and gap units.
 			if (this.udShift1.Value + this.udLen1.Value * 10m + this.udGap1.Value > 400m)
@@ -163,12 +163,12 @@ namespace HermesView
 			}
 			if (this.cbGate3En.Checked)
 			{
-				this.hbHwIntegAdv.Minimum = 1040 * (int)this.udNcounters.Value;
+				this.hbHwIntegAdv.Minimum = OKelly.MIN_FRAME * (int)this.udNcounters.Value;
 				this.sendCommandsBPProcess();
 			}
 			else
 			{
-				this.hbHwIntegAdv.Minimum = 1;
+				this.hbHwIntegAdv.Minimum = OKelly.MIN_FRAME_ADV;
 			}
 			if (this.cbGate3En.Checked)
 			{
@@ -199,7 +199,7 @@ namespace HermesView
 				this.cbCounter2.Enabled = true;
 				this.cbCounter3.Enabled = true;
 			}
-			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * 0.01);
+			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * OKelly.CLK_PER);
 			// Triple-gate window: shift + 10*width1 + gap1 + 10*width2 + gap2 must stay within
 			// 400; when it is exceeded, all five values go back to a fixed default set instead of
 			// being clamped one by one.
@@ -445,12 +445,12 @@ namespace HermesView
 			}
 			if (this.cbCoarseGate1.Checked || this.cbCoarseGate2.Checked || this.cbCoarseGate3.Checked)
 			{
-				this.hbHwIntegAdv.Minimum = 1040 * (int)this.udNcounters.Value;
+				this.hbHwIntegAdv.Minimum = OKelly.MIN_FRAME * (int)this.udNcounters.Value;
 				this.sendCommandsBPProcess();
 			}
 			else
 			{
-				this.hbHwIntegAdv.Minimum = 1;
+				this.hbHwIntegAdv.Minimum = OKelly.MIN_FRAME_ADV;
 			}
 			// Re-enabling also needs subarray mode to be off, because subarray mode also locks
 			// these controls.
@@ -459,7 +459,7 @@ namespace HermesView
 				this.cbFLIM.Enabled = true;
 				this.cbGate1En.Enabled = true;
 			}
-			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * 0.01);
+			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * OKelly.CLK_PER);
 			this.UpdateCoarseGateSetting(this.cbCoarseGate1.Checked, 1, (ushort)this.udCoarseGateStart1.Value, (ushort)this.udCoarseGateStop1.Value);
 		}
 
@@ -502,19 +502,19 @@ namespace HermesView
 			}
 			if (this.cbCoarseGate1.Checked || this.cbCoarseGate2.Checked || this.cbCoarseGate3.Checked)
 			{
-				this.hbHwIntegAdv.Minimum = 1040 * (int)this.udNcounters.Value;
+				this.hbHwIntegAdv.Minimum = OKelly.MIN_FRAME * (int)this.udNcounters.Value;
 				this.sendCommandsBPProcess();
 			}
 			else
 			{
-				this.hbHwIntegAdv.Minimum = 1;
+				this.hbHwIntegAdv.Minimum = OKelly.MIN_FRAME_ADV;
 			}
 			if (!this.cbCoarseGate1.Checked && !this.cbCoarseGate2.Checked && !this.cbCoarseGate3.Checked && !this.cbSubarray.Checked)
 			{
 				this.cbFLIM.Enabled = true;
 				this.cbGate1En.Enabled = true;
 			}
-			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * 0.01);
+			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * OKelly.CLK_PER);
 			this.UpdateCoarseGateSetting(this.cbCoarseGate2.Checked, 2, (ushort)this.udCoarseGateStart2.Value, (ushort)this.udCoarseGateStop2.Value);
 		}
 
@@ -552,19 +552,19 @@ namespace HermesView
 			}
 			if (this.cbCoarseGate1.Checked || this.cbCoarseGate2.Checked || this.cbCoarseGate3.Checked)
 			{
-				this.hbHwIntegAdv.Minimum = 1040 * (int)this.udNcounters.Value;
+				this.hbHwIntegAdv.Minimum = OKelly.MIN_FRAME * (int)this.udNcounters.Value;
 				this.sendCommandsBPProcess();
 			}
 			else
 			{
-				this.hbHwIntegAdv.Minimum = 1;
+				this.hbHwIntegAdv.Minimum = OKelly.MIN_FRAME_ADV;
 			}
 			if (!this.cbCoarseGate1.Checked && !this.cbCoarseGate2.Checked && !this.cbCoarseGate3.Checked && !this.cbSubarray.Checked)
 			{
 				this.cbFLIM.Enabled = true;
 				this.cbGate1En.Enabled = true;
 			}
-			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * 0.01);
+			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * OKelly.CLK_PER);
 			this.UpdateCoarseGateSetting(this.cbCoarseGate3.Checked, 3, (ushort)this.udCoarseGateStart3.Value, (ushort)this.udCoarseGateStop3.Value);
 		}
 
@@ -611,18 +611,18 @@ namespace HermesView
 			{
 				// In full-frame mode one readout unit is 1040 per counter, and the exposure runs
 				// from 1 to 241 of them (250640 = 241 * 1040).
-				this.hbExpTimeNorm.Minimum = (int)(1040 * (ushort)this.udNcounters.Value);
+				this.hbExpTimeNorm.Minimum = (int)(OKelly.MIN_FRAME * (ushort)this.udNcounters.Value);
 				this.hbExpTimeNorm.Maximum = (int)(250640 * (ushort)this.udNcounters.Value);
 				this.hbExpTimeNorm.LargeChange = (int)(10400 * (ushort)this.udNcounters.Value);
-				this.hbExpTimeNorm.SmallChange = (int)(1040 * (ushort)this.udNcounters.Value);
+				this.hbExpTimeNorm.SmallChange = (int)(OKelly.MIN_FRAME * (ushort)this.udNcounters.Value);
 				this.hbExpTimeNorm.Value = (int)(5200 * (ushort)this.udNcounters.Value);
 			}
-			this.lExpTimeNorm.Text = this.FormatNumber((double)this.hbExpTimeNorm.Value * 0.01);
+			this.lExpTimeNorm.Text = this.FormatNumber((double)this.hbExpTimeNorm.Value * OKelly.CLK_PER);
 			if (!this.cbSubarray.Checked)
 			{
 				// The binning count is the exposure divided by one readout, so the default always
 				// gives 5.
-				this.nBinnNorm.Value = decimal.Divide(this.hbExpTimeNorm.Value, 1040m * this.udNcounters.Value);
+				this.nBinnNorm.Value = decimal.Divide(this.hbExpTimeNorm.Value, OKelly.MIN_FRAME * this.udNcounters.Value);
 			}
 			else
 			{

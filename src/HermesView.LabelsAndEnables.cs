@@ -33,15 +33,15 @@ namespace HermesView
                         // An integration shorter than the readout cannot shorten the frame. The
                         // readout sets the period, and the gap between them is reported as dead
                         // time.
-                        if (hbHwIntegAdv.Value < (1040 * (double)udNcounters.Value))
+                        if (hbHwIntegAdv.Value < (OKelly.MIN_FRAME * (double)udNcounters.Value))
                         {
                             // With 2 counters and a binning of 3, the frame is 1040 * 2 * 3 = 6240
                             // ticks, which gives a frame rate of 1e8 / 6240, about 16025.64
                             // frames/s.
-                            totalFrameTimeValue = ((1040 * (double)udNcounters.Value) * (double)nBinnAdv.Value);
+                            totalFrameTimeValue = ((OKelly.MIN_FRAME * (double)udNcounters.Value) * (double)nBinnAdv.Value);
                             // With 2 counters and an integration of 1500 ticks, the dead time is
                             // (2080 - 1500) * 0.01 = 5.8.
-                            lInterFrame.Text = "Inter-frame dead-time: " + FormatNumber(((1040 * (double)udNcounters.Value) - hbHwIntegAdv.Value) * 0.01);
+                            lInterFrame.Text = "Inter-frame dead-time: " + FormatNumber(((OKelly.MIN_FRAME * (double)udNcounters.Value) - hbHwIntegAdv.Value) * OKelly.CLK_PER);
                         }
                         else
                         {
@@ -64,7 +64,7 @@ namespace HermesView
                             // With 8 rows and a binning of 2, the frame is (8 * 32 + 16) * 2 = 544
                             // ticks.
                             totalFrameTimeValue = ((int)(udRows.Value * 32 + 16) * (double)nBinnAdv.Value);
-                            lInterFrame.Text = "Inter-frame dead-time: " + FormatNumber((((int)(udRows.Value * 32 + 16)) - hbHwIntegAdv.Value) * 0.01);
+                            lInterFrame.Text = "Inter-frame dead-time: " + FormatNumber((((int)(udRows.Value * 32 + 16)) - hbHwIntegAdv.Value) * OKelly.CLK_PER);
                         }
                         else
                         {
@@ -76,7 +76,7 @@ namespace HermesView
                     // It is kept in the totacq field, not in a local, so other code can read it.
                     totacq = totalFrameTimeValue * (double)nFramesAdv.Value;
                     lFrameRate.Text = "Frame rate: " + (1e8 / (double)totalFrameTimeValue).ToString("N2", CultureInfo.CurrentUICulture) + " frames/s";
-                    lTotAcq.Text = "Total acquisition time: " + FormatNumber(totacq * 0.01);
+                    lTotAcq.Text = "Total acquisition time: " + FormatNumber(totacq * OKelly.CLK_PER);
                 }
                 else
                 {
@@ -93,14 +93,14 @@ namespace HermesView
 
                 // Both modes end by writing the total and frame-time labels from the values set
                 // above.
-                lTotAcq.Text = "Total acquisition time: " + FormatNumber(totacq * 0.01);
-                lTotFrame.Text = "Total frame time: " + FormatNumber(totalFrameTimeValue * 0.01);
+                lTotAcq.Text = "Total acquisition time: " + FormatNumber(totacq * OKelly.CLK_PER);
+                lTotFrame.Text = "Total frame time: " + FormatNumber(totalFrameTimeValue * OKelly.CLK_PER);
 
                 // FLIM replaces the frame and total times with the frame time read from bp.ok. The
                 // labels set above for the ordinary case are overwritten.
                 if (cbFLIM.Checked)
                 {
-                    lTotFrame.Text = "FLIM frame time: " + FormatNumber(bp.ok.FLIMFrameTime * 0.01);
+                    lTotFrame.Text = "FLIM frame time: " + FormatNumber(bp.ok.FLIMFrameTime * OKelly.CLK_PER);
                     // In FLIM mode no inter-frame dead time is shown, so that label is cleared.
                     lInterFrame.Text = "";
                     lFrameRate.Text = "FLIM Frame rate: " + (1e8 / (bp.ok.FLIMFrameTime)).ToString("N2", CultureInfo.CurrentUICulture) + " frames/s";
@@ -110,7 +110,7 @@ namespace HermesView
                         totacq = (double)nFramesAdv.Value;
                     else
                         totacq = (double)nFramesNorm.Value;
-                    lTotAcq.Text = "Total FLIM acquisition time: " + FormatNumber(totacq * bp.ok.FLIMFrameTime * 0.01);
+                    lTotAcq.Text = "Total FLIM acquisition time: " + FormatNumber(totacq * bp.ok.FLIMFrameTime * OKelly.CLK_PER);
                     lFLIMbin.Text = "FLIM mode bin width: " + bp.ok.GateBinWidth.ToString("F2") + " ps";
                     // The gate value from GetGate is taken as a percent of 20, so 50 is shown as
                     // 10.00 ns.
@@ -128,7 +128,7 @@ namespace HermesView
                         {
                             // This is the same readout-versus-integration choice as in the
                             // frame-time calculation, applied here to the sync frequency.
-                            if (hbHwIntegAdv.Value < (1040 * udNcounters.Value))
+                            if (hbHwIntegAdv.Value < (OKelly.MIN_FRAME * udNcounters.Value))
                                 lSyncFreq.Text = "Freq: " + ((1e8 / (double)(1.04e6 * (double)udNcounters.Value))).ToString("F3", CultureInfo.CurrentUICulture) + " kHz";
                             else
                                 lSyncFreq.Text = "Freq: " + ((1e8 / ((double)hbHwIntegAdv.Value)) / 1000.0).ToString("F3", CultureInfo.CurrentUICulture) + " kHz";

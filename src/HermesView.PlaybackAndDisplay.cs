@@ -255,12 +255,12 @@ namespace HermesView
             {
                 // With the gate on, hardware integration cannot go below one full cycle of 1040
                 // per counter. For example, 2 counters give a minimum of 2080.
-                hbHwIntegAdv.Minimum = 1040 * (int)udNcounters.Value;
+                hbHwIntegAdv.Minimum = OKelly.MIN_FRAME * (int)udNcounters.Value;
                 sendCommandsBPProcess();
             }
             else
             {
-                hbHwIntegAdv.Minimum = 1;
+                hbHwIntegAdv.Minimum = OKelly.MIN_FRAME_ADV;
             }
 
             if (cbGate1En.Checked)
@@ -279,7 +279,7 @@ namespace HermesView
                 cbCoarseGate1.Enabled = true;
             }
 
-            lHwIntegAdv.Text = FormatNumber((double)hbHwIntegAdv.Value * 0.01);
+            lHwIntegAdv.Text = FormatNumber((double)hbHwIntegAdv.Value * OKelly.CLK_PER);
             // AlwaysGate is the inverse of the checkbox, so turning the gate off makes the
             // hardware gate all the time.
             UpdateGateSetting(!cbGate1En.Checked, (Int16)udShift1.Value, (UInt16)udLen1.Value);
@@ -314,21 +314,21 @@ namespace HermesView
                 // In advanced mode the coarse gate limits follow whichever is larger, the counter
                 // cycle or the integration scrollbar. Start stays one below stop: for example, 1
                 // counter gives start at most 1034 and stop at most 1035.
-                udCoarseGateStart1.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);  
-                udCoarseGateStart2.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
-                udCoarseGateStart3.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
-                udCoarseGateStop1.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
-                udCoarseGateStop2.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
-                udCoarseGateStop3.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStart1.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);  
+                udCoarseGateStart2.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
+                udCoarseGateStart3.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
+                udCoarseGateStop1.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStop2.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStop3.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
             }
             else
             {
-                udCoarseGateStart1.Maximum = 1040 * udNcounters.Value - 6;  
-                udCoarseGateStart2.Maximum = 1040 * udNcounters.Value - 6;   
-                udCoarseGateStart3.Maximum = 1040 * udNcounters.Value - 6;   
-                udCoarseGateStop1.Maximum = 1040 * udNcounters.Value - 5; 
-                udCoarseGateStop2.Maximum = 1040 * udNcounters.Value - 5; 
-                udCoarseGateStop3.Maximum = 1040 * udNcounters.Value - 5; 
+                udCoarseGateStart1.Maximum = OKelly.MIN_FRAME * udNcounters.Value - 6;  
+                udCoarseGateStart2.Maximum = OKelly.MIN_FRAME * udNcounters.Value - 6;   
+                udCoarseGateStart3.Maximum = OKelly.MIN_FRAME * udNcounters.Value - 6;   
+                udCoarseGateStop1.Maximum = OKelly.MIN_FRAME * udNcounters.Value - 5; 
+                udCoarseGateStop2.Maximum = OKelly.MIN_FRAME * udNcounters.Value - 5; 
+                udCoarseGateStop3.Maximum = OKelly.MIN_FRAME * udNcounters.Value - 5; 
             }
                       
             sendCommandsBPProcess();
@@ -342,7 +342,7 @@ namespace HermesView
             // 1 counter, 2500 rounds to 2080.
             if (e.Type != ScrollEventType.ThumbTrack)
             {   
-                hbExpTimeNorm.Value = Math.Max((int)Math.Round((decimal)e.NewValue / (1040 * udNcounters.Value)) * (int)(1040 * udNcounters.Value), hbExpTimeNorm.Minimum);          
+                hbExpTimeNorm.Value = Math.Max((int)Math.Round((decimal)e.NewValue / (OKelly.MIN_FRAME * udNcounters.Value)) * (int)(OKelly.MIN_FRAME * udNcounters.Value), hbExpTimeNorm.Minimum);          
                 sendCommandsBPProcess();
                 SendUpdateBitmapSettings();
             }
@@ -454,33 +454,33 @@ namespace HermesView
                 // Integration values just below a full counter cycle, from 1040*n-4 to 1040*n-1,
                 // are skipped. Moving up snaps to 1040*n and moving down snaps to 1040*n-5. For
                 // example, with 1 counter, 1037 becomes 1040 or 1035 depending on the direction.
-                if (e.NewValue > (int)udNcounters.Value * 1040 - 5 && e.NewValue < (int)udNcounters.Value * 1040)
+                if (e.NewValue > (int)udNcounters.Value * OKelly.MIN_FRAME - 5 && e.NewValue < (int)udNcounters.Value * OKelly.MIN_FRAME)
                 {
                     if (e.NewValue > e.OldValue)
                     {
-                        e.NewValue = (int)udNcounters.Value * 1040;
+                        e.NewValue = (int)udNcounters.Value * OKelly.MIN_FRAME;
                     }
                     else if (e.NewValue < e.OldValue)
                     {
-                        e.NewValue = (int)udNcounters.Value * 1040 - 5;
+                        e.NewValue = (int)udNcounters.Value * OKelly.MIN_FRAME - 5;
                     }
                 }
 
                 hbHwIntegAdv.Value = e.NewValue;
                 // The label shows the scrollbar value times 0.01.
-                lHwIntegAdv.Text = FormatNumber((double)hbHwIntegAdv.Value * 0.01);
+                lHwIntegAdv.Text = FormatNumber((double)hbHwIntegAdv.Value * OKelly.CLK_PER);
             }
             
             // The coarse gate limits are recomputed and commands are sent only when scrolling
             // ends, not on every step of the drag.
             if (e.Type == ScrollEventType.EndScroll)
             {
-                udCoarseGateStart1.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);  
-                udCoarseGateStart2.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
-                udCoarseGateStart3.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
-                udCoarseGateStop1.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
-                udCoarseGateStop2.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
-                udCoarseGateStop3.Maximum = (decimal)Math.Max(1040 * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStart1.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);  
+                udCoarseGateStart2.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
+                udCoarseGateStart3.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
+                udCoarseGateStop1.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStop2.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStop3.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
 
                 sendCommandsBPProcess();
                 SendUpdateBitmapSettings();

@@ -62,22 +62,22 @@ namespace HermesView {
             // Exposure is counted in 0.01 µs units, so 5200 shows as 52.00 µs. The step of 1040 is
             // 10.4 µs, the value shown for the hardware integration.
             hbExpTimeNorm.Value = 5200;
-            hbExpTimeNorm.Minimum = 1040;
+            hbExpTimeNorm.Minimum = OKelly.MIN_FRAME;
             hbExpTimeNorm.Maximum = 250640;
             // Ten hardware periods per page click: 10400 units, or 104 µs.
-            hbExpTimeNorm.LargeChange = 1040 * 10;
-            hbExpTimeNorm.SmallChange = 1040;
-            hbHwIntegAdv.Minimum = 1;
-            hbHwIntegAdv.Maximum = 65534;
+            hbExpTimeNorm.LargeChange = OKelly.MIN_FRAME * 10;
+            hbExpTimeNorm.SmallChange = OKelly.MIN_FRAME;
+            hbHwIntegAdv.Minimum = OKelly.MIN_FRAME_ADV;
+            hbHwIntegAdv.Maximum = OKelly.MAX_FRAME_ADV;
             hbHwIntegAdv.LargeChange = 10;
             hbHwIntegAdv.SmallChange = 1;
             // Value is set after Minimum and Maximum so that 5200 falls inside the 1..65534 range
             // when assigned.
             hbHwIntegAdv.Value = 5200;
             // Scaling by 0.01 turns units into µs for FormatNumber: 5200 becomes "52.00 µs".
-            lExpTimeNorm.Text = FormatNumber(hbExpTimeNorm.Value * 0.01);
+            lExpTimeNorm.Text = FormatNumber(hbExpTimeNorm.Value * OKelly.CLK_PER);
             lHwIntegNorm.Text = FormatNumber(10.4);
-            lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * 0.01);
+            lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * OKelly.CLK_PER);
             lExpTimeAdv.Text = "-";
             lActualFrame.Text = "";
 
@@ -498,12 +498,12 @@ namespace HermesView {
 
             // Estimated duration in µs: totacq times the FLIM frame time in 0.01 µs units. The
             // user must confirm when it is over 5,000,000 µs (5 s).
-            if (result1 == DialogResult.OK && cbFLIM.Checked && ((double)totacq*bp.ok.FLIMFrameTime*0.01 > 5000*1000)) {
-                result1 = MessageBox.Show("WARNING - The acquisition will require " + FormatNumber(totacq * bp.ok.FLIMFrameTime*0.01) + ".\nDo you want to continue?", "HermesView", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+            if (result1 == DialogResult.OK && cbFLIM.Checked && ((double)totacq*bp.ok.FLIMFrameTime * OKelly.CLK_PER > 5000*1000)) {
+                result1 = MessageBox.Show("WARNING - The acquisition will require " + FormatNumber(totacq * bp.ok.FLIMFrameTime * OKelly.CLK_PER) + ".\nDo you want to continue?", "HermesView", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
             }
 
-            if (result1 == DialogResult.OK && cbFLIM.Checked == false && ( (double)totacq * 0.01 > 5000 * 1000)) {
-                result1 = MessageBox.Show("WARNING - The acquisition will require " + FormatNumber(totacq * 0.01) + ".\nDo you want to continue?", "HermesView", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+            if (result1 == DialogResult.OK && cbFLIM.Checked == false && ( (double)totacq * OKelly.CLK_PER > 5000 * 1000)) {
+                result1 = MessageBox.Show("WARNING - The acquisition will require " + FormatNumber(totacq * OKelly.CLK_PER) + ".\nDo you want to continue?", "HermesView", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
             }
             if (result1 == DialogResult.OK) {
                 ResetSnap = true;

@@ -78,23 +78,23 @@ namespace HermesView
 
                 //the minimum exposure time is defined by the time it takes to read out the entire chip (1040 lines * 16us * number of counters being generated); 
                 //the maximum supported exposure time is ~256ms, although exposures up to 25 s are technically possible and have been probed up to 4 s.  
-                hbExpTimeNorm.Minimum = (ushort)(1040 * udNcounters.Value);
+                hbExpTimeNorm.Minimum = (ushort)(OKelly.MIN_FRAME * udNcounters.Value);
                 // For the full chip the step is 1040 * counters. For example, 2 counters gives a
                 // range of 2080 to 501280 and a start value of 10400, which the label shows as
                 // 104.00.
-                hbExpTimeNorm.Maximum = 241 * 1040 * (ushort)udNcounters.Value;
-                hbExpTimeNorm.LargeChange = 10 * 1040 * (ushort)udNcounters.Value;
-                hbExpTimeNorm.SmallChange = (ushort)(1040 * udNcounters.Value);
-                hbExpTimeNorm.Value = 5 * 1040 * (ushort)udNcounters.Value;    //moves handle to 5
+                hbExpTimeNorm.Maximum = 241 * OKelly.MIN_FRAME * (ushort)udNcounters.Value;
+                hbExpTimeNorm.LargeChange = 10 * OKelly.MIN_FRAME * (ushort)udNcounters.Value;
+                hbExpTimeNorm.SmallChange = (ushort)(OKelly.MIN_FRAME * udNcounters.Value);
+                hbExpTimeNorm.Value = 5 * OKelly.MIN_FRAME * (ushort)udNcounters.Value;    //moves handle to 5
             }
             //Set the text on the exposure time
-            lExpTimeNorm.Text = FormatNumber(hbExpTimeNorm.Value * 0.01);   
+            lExpTimeNorm.Text = FormatNumber(hbExpTimeNorm.Value * OKelly.CLK_PER);   
 
             if(!cbSubarray.Checked)
             {
                 // Value is an exact multiple of the step here, so binning comes out as the whole
                 // step count, which is 5 right after the reset above.
-                nBinnNorm.Value = (decimal)hbExpTimeNorm.Value / (1040 * udNcounters.Value);
+                nBinnNorm.Value = (decimal)hbExpTimeNorm.Value / (OKelly.MIN_FRAME * udNcounters.Value);
             }
             else
             {
@@ -144,8 +144,8 @@ namespace HermesView
             nBinnNorm.Value = Properties.Settings.Default.HwBinningNorm;
 
             // The labels show the scroll value scaled by 0.01.
-            lExpTimeNorm.Text = FormatNumber(hbExpTimeNorm.Value * 0.01);
-            lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * 0.01);
+            lExpTimeNorm.Text = FormatNumber(hbExpTimeNorm.Value * OKelly.CLK_PER);
+            lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * OKelly.CLK_PER);
 
             cbForce8bit.Checked = Properties.Settings.Default.Force8bit;
             cbSignedData.Checked = Properties.Settings.Default.SignedData;
@@ -387,8 +387,8 @@ namespace HermesView
                 // even, so 2.5 steps becomes 2. Assigning Value raises ValueChanged again, but the
                 // second pass finds an exact multiple, leaves Value unchanged and raises no
                 // further event.
-                hbExpTimeNorm.Value = System.Math.Max((int)System.Math.Round((decimal)hbExpTimeNorm.Value / (1040 * udNcounters.Value)) * (int)(1040 * udNcounters.Value), hbExpTimeNorm.Minimum);
-                nBinnNorm.Value = (decimal)hbExpTimeNorm.Value / (1040 * udNcounters.Value);
+                hbExpTimeNorm.Value = System.Math.Max((int)System.Math.Round((decimal)hbExpTimeNorm.Value / (OKelly.MIN_FRAME * udNcounters.Value)) * (int)(OKelly.MIN_FRAME * udNcounters.Value), hbExpTimeNorm.Minimum);
+                nBinnNorm.Value = (decimal)hbExpTimeNorm.Value / (OKelly.MIN_FRAME * udNcounters.Value);
             }
             else
             {
@@ -397,7 +397,7 @@ namespace HermesView
                 hbExpTimeNorm.Value = System.Math.Max((int)System.Math.Round((decimal)hbExpTimeNorm.Value / (udRows.Value * 32 + 16)) * (int)(udRows.Value * 32 + 16), hbExpTimeNorm.Minimum);
                 nBinnNorm.Value = (decimal)hbExpTimeNorm.Value / (udRows.Value * 32 + 16);
             }
-            lExpTimeNorm.Text = FormatNumber(hbExpTimeNorm.Value * 0.01);
+            lExpTimeNorm.Text = FormatNumber(hbExpTimeNorm.Value * OKelly.CLK_PER);
         }
 
         private void nFLIMLength_ValueChanged(object sender, EventArgs e)
@@ -423,11 +423,11 @@ namespace HermesView
                     // Rate is the number of timer ticks the acquisition is expected to last,
                     // truncated to a whole number. In FLIM mode the count is also scaled by the
                     // FLIM frame time.
-                    rate = (int)(((double)totacq) * 0.01 / 1000 / Timer_pb.Interval);
+                    rate = (int)(((double)totacq) * OKelly.CLK_PER / 1000 / Timer_pb.Interval);
                 }
                 else
                 {
-                    rate = (int)(((double)totacq) * (double)bp.ok.FLIMFrameTime * 0.01 / 1000 / Timer_pb.Interval);
+                    rate = (int)(((double)totacq) * (double)bp.ok.FLIMFrameTime * OKelly.CLK_PER / 1000 / Timer_pb.Interval);
                 }
                 // Each tick adds 1/rate of the 0 to 10000 range. For example, rate 10 adds 1000
                 // per tick and finishes in ten ticks. A rate of 0 makes 10000 / rate infinite, so
