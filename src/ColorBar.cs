@@ -32,14 +32,14 @@ namespace HermesView
                     // Format24bppRgb stores bytes as blue, green, red, so the top row gets red =
                     // 255 and the bottom row gets blue = 255.
                     if (y == (NROW - 1)) {
-				      ptr[3 * x] = (byte)0;
-				      ptr[3 * x + 1] = (byte)0;
+				      ptr[3 * x] = 0;
+				      ptr[3 * x + 1] = 0;
 				      ptr[3 * x + 2] = (byte)y;
                     }
                     else if(y == 0){
-                      ptr[3 * x] = (byte)255;
-				      ptr[3 * x + 1] = (byte)0;
-				      ptr[3 * x + 2] = (byte)0;
+                      ptr[3 * x] = 255;
+				      ptr[3 * x + 1] = 0;
+				      ptr[3 * x + 2] = 0;
                     }
                     else
                     {

@@ -74,12 +74,12 @@ namespace HermesView
         {
             // NumericUpDown throws ArgumentOutOfRangeException for values outside
             // Minimum..Maximum, which is 0..65535 here.
-            udMinValue.Value = (decimal)min;
+            udMinValue.Value = min;
         }
 
         public void SetMaxLabel(int max)
         {
-            udMaxValue.Value = (decimal)max;
+            udMaxValue.Value = max;
         }
 
         private void trackBar1_Scroll(object sender, EventArgs e)

@@ -320,10 +320,10 @@ namespace HermesView
             
             // Counter count = 1 + each checked extra counter. Counter 3 without counter 2 still
             // gives 2.
-            if (cbCounter2.Checked == true && cbCounter3.Checked == false) {udNcounters.Value = (int)2; }
+            if (cbCounter2.Checked == true && cbCounter3.Checked == false) {udNcounters.Value = 2; }
             if (cbCounter2.Checked == false && cbCounter3.Checked == false) { udNcounters.Value = 1; }
             if (cbCounter2.Checked == true && cbCounter3.Checked == true) { udNcounters.Value = 3; }
-            if (cbCounter2.Checked == false && cbCounter3.Checked == true) { udNcounters.Value = (int)2; }
+            if (cbCounter2.Checked == false && cbCounter3.Checked == true) { udNcounters.Value = 2; }
             
             if (cbCounter2.Checked == true)
             {                
@@ -343,13 +343,13 @@ namespace HermesView
                     // 3114/3115. In advanced mode they can instead follow the hardware integration
                     // value minus 6 or 5. Example: an integration value of 3000 gives 2994 and
                     // 2995.
-                    udCoarseGateStart1.Maximum = Math.Max(2074, (int)hbHwIntegAdv.Value - 6);
-                    udCoarseGateStart2.Maximum = Math.Max(2074, (int)hbHwIntegAdv.Value - 6);
-                    udCoarseGateStart3.Maximum = Math.Max(2074, (int)hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart1.Maximum = Math.Max(2074, hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart2.Maximum = Math.Max(2074, hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart3.Maximum = Math.Max(2074, hbHwIntegAdv.Value - 6);
 
-                    udCoarseGateStop1.Maximum = Math.Max(2075, (int)hbHwIntegAdv.Value - 5);
-                    udCoarseGateStop2.Maximum = Math.Max(2075, (int)hbHwIntegAdv.Value - 5);
-                    udCoarseGateStop3.Maximum = Math.Max(2075, (int)hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop1.Maximum = Math.Max(2075, hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop2.Maximum = Math.Max(2075, hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop3.Maximum = Math.Max(2075, hbHwIntegAdv.Value - 5);
                 }
                 else
                 {
@@ -409,13 +409,13 @@ namespace HermesView
 
                 if (Advanced_mode == true)
                 {
-                    udCoarseGateStart1.Maximum = Math.Max(1034, (int)hbHwIntegAdv.Value - 6);
-                    udCoarseGateStart2.Maximum = Math.Max(1034, (int)hbHwIntegAdv.Value - 6);
-                    udCoarseGateStart3.Maximum = Math.Max(1034, (int)hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart1.Maximum = Math.Max(1034, hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart2.Maximum = Math.Max(1034, hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart3.Maximum = Math.Max(1034, hbHwIntegAdv.Value - 6);
 
-                    udCoarseGateStop1.Maximum = Math.Max(1035, (int)hbHwIntegAdv.Value - 5);
-                    udCoarseGateStop2.Maximum = Math.Max(1035, (int)hbHwIntegAdv.Value - 5);
-                    udCoarseGateStop3.Maximum = Math.Max(1035, (int)hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop1.Maximum = Math.Max(1035, hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop2.Maximum = Math.Max(1035, hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop3.Maximum = Math.Max(1035, hbHwIntegAdv.Value - 5);
                 }
                 else
                 {
@@ -460,10 +460,10 @@ namespace HermesView
         private void cbCounter3_CheckedChanged(object sender, System.EventArgs e)
         {
             
-            if (cbCounter2.Checked == true && cbCounter3.Checked == false) { udNcounters.Value = (int)2; }
+            if (cbCounter2.Checked == true && cbCounter3.Checked == false) { udNcounters.Value = 2; }
             if (cbCounter2.Checked == false && cbCounter3.Checked == false) { udNcounters.Value = 1; }
             if (cbCounter2.Checked == true && cbCounter3.Checked == true) { udNcounters.Value = 3; }
-            if (cbCounter2.Checked == false && cbCounter3.Checked == true) { udNcounters.Value = (int)2; }
+            if (cbCounter2.Checked == false && cbCounter3.Checked == true) { udNcounters.Value = 2; }
             if (cbCounter3.Checked == true)
             {               
                 c3 = new Counter_Window();
@@ -480,13 +480,13 @@ namespace HermesView
                 c3.SetBitmapData(imp3.b);
                 if (Advanced_mode == true)
                 {
-                    udCoarseGateStart1.Maximum = Math.Max(3114, (int)hbHwIntegAdv.Value - 6);
-                    udCoarseGateStart2.Maximum = Math.Max(3114, (int)hbHwIntegAdv.Value - 6);
-                    udCoarseGateStart3.Maximum = Math.Max(3114, (int)hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart1.Maximum = Math.Max(3114, hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart2.Maximum = Math.Max(3114, hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart3.Maximum = Math.Max(3114, hbHwIntegAdv.Value - 6);
 
-                    udCoarseGateStop1.Maximum = Math.Max(3115, (int)hbHwIntegAdv.Value - 5);
-                    udCoarseGateStop2.Maximum = Math.Max(3115, (int)hbHwIntegAdv.Value - 5);
-                    udCoarseGateStop3.Maximum = Math.Max(3115, (int)hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop1.Maximum = Math.Max(3115, hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop2.Maximum = Math.Max(3115, hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop3.Maximum = Math.Max(3115, hbHwIntegAdv.Value - 5);
                 }
                 else
                 {
@@ -535,13 +535,13 @@ namespace HermesView
                 cbCounter2.Enabled = true; SetPos_2Win();            
                 if (Advanced_mode == true)
                 {
-                    udCoarseGateStart1.Maximum = Math.Max(2074, (int)hbHwIntegAdv.Value - 6);
-                    udCoarseGateStart2.Maximum = Math.Max(2074, (int)hbHwIntegAdv.Value - 6);
-                    udCoarseGateStart3.Maximum = Math.Max(2074, (int)hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart1.Maximum = Math.Max(2074, hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart2.Maximum = Math.Max(2074, hbHwIntegAdv.Value - 6);
+                    udCoarseGateStart3.Maximum = Math.Max(2074, hbHwIntegAdv.Value - 6);
 
-                    udCoarseGateStop1.Maximum = Math.Max(2075, (int)hbHwIntegAdv.Value - 5);
-                    udCoarseGateStop2.Maximum = Math.Max(2075, (int)hbHwIntegAdv.Value - 5);
-                    udCoarseGateStop3.Maximum = Math.Max(2075, (int)hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop1.Maximum = Math.Max(2075, hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop2.Maximum = Math.Max(2075, hbHwIntegAdv.Value - 5);
+                    udCoarseGateStop3.Maximum = Math.Max(2075, hbHwIntegAdv.Value - 5);
                 }
                 else
                 {

@@ -18,16 +18,16 @@ namespace HermesView
 			{
 				if (this.cbSignedData.Checked)
 				{
-					this.c2.udMaxValue.Maximum = (decimal)HermesView.MAX_IM16BIT;
-					this.c2.udMaxValue.Minimum = (decimal)-32768;
-					this.c2.udMinValue.Maximum = (decimal)HermesView.MAX_IM16BIT;
-					this.c2.udMinValue.Minimum = (decimal)-32768;
+					this.c2.udMaxValue.Maximum = MAX_IM16BIT;
+					this.c2.udMaxValue.Minimum = -32768;
+					this.c2.udMinValue.Maximum = MAX_IM16BIT;
+					this.c2.udMinValue.Minimum = -32768;
 				}
 				else
 				{
-					this.c2.udMaxValue.Maximum = (decimal)HermesView.MAX_IM8BIT;
+					this.c2.udMaxValue.Maximum = MAX_IM8BIT;
 					this.c2.udMaxValue.Minimum = decimal.Zero;
-					this.c2.udMinValue.Maximum = (decimal)HermesView.MAX_IM8BIT;
+					this.c2.udMinValue.Maximum = MAX_IM8BIT;
 					this.c2.udMinValue.Minimum = decimal.Zero;
 				}
 			}
@@ -35,16 +35,16 @@ namespace HermesView
 			{
 				if (this.cbSignedData.Checked)
 				{
-					this.c3.udMaxValue.Maximum = (decimal)HermesView.MAX_IM16BIT;
-					this.c3.udMaxValue.Minimum = (decimal)-32768;
-					this.c3.udMinValue.Maximum = (decimal)HermesView.MAX_IM16BIT;
-					this.c3.udMinValue.Minimum = (decimal)-32768;
+					this.c3.udMaxValue.Maximum = MAX_IM16BIT;
+					this.c3.udMaxValue.Minimum = -32768;
+					this.c3.udMinValue.Maximum = MAX_IM16BIT;
+					this.c3.udMinValue.Minimum = -32768;
 				}
 				else
 				{
-					this.c3.udMaxValue.Maximum = (decimal)HermesView.MAX_IM8BIT;
+					this.c3.udMaxValue.Maximum = MAX_IM8BIT;
 					this.c3.udMaxValue.Minimum = decimal.Zero;
-					this.c3.udMinValue.Maximum = (decimal)HermesView.MAX_IM8BIT;
+					this.c3.udMinValue.Maximum = MAX_IM8BIT;
 					this.c3.udMinValue.Minimum = decimal.Zero;
 				}
 			}
@@ -108,7 +108,7 @@ namespace HermesView
 				this.cbCounter2.Enabled = true;
 				this.cbCounter3.Enabled = true;
 			}
-			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * OKelly.CLK_PER);
+			this.lHwIntegAdv.Text = this.FormatNumber(this.hbHwIntegAdv.Value * OKelly.CLK_PER);
 			// Dual-gate window rule: shift plus width1 times 10 plus gap1 must stay within 400;
 			// width units count ten times the shift and gap units.
 			if (this.udShift1.Value + this.udLen1.Value * 10m + this.udGap1.Value > 400m)
@@ -199,7 +199,7 @@ namespace HermesView
 				this.cbCounter2.Enabled = true;
 				this.cbCounter3.Enabled = true;
 			}
-			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * OKelly.CLK_PER);
+			this.lHwIntegAdv.Text = this.FormatNumber(this.hbHwIntegAdv.Value * OKelly.CLK_PER);
 			// Triple-gate window: shift + 10*width1 + gap1 + 10*width2 + gap2 must stay within
 			// 400; when it is exceeded, all five values go back to a fixed default set instead of
 			// being clamped one by one.
@@ -459,7 +459,7 @@ namespace HermesView
 				this.cbFLIM.Enabled = true;
 				this.cbGate1En.Enabled = true;
 			}
-			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * OKelly.CLK_PER);
+			this.lHwIntegAdv.Text = this.FormatNumber(this.hbHwIntegAdv.Value * OKelly.CLK_PER);
 			this.UpdateCoarseGateSetting(this.cbCoarseGate1.Checked, 1, (ushort)this.udCoarseGateStart1.Value, (ushort)this.udCoarseGateStop1.Value);
 		}
 
@@ -514,7 +514,7 @@ namespace HermesView
 				this.cbFLIM.Enabled = true;
 				this.cbGate1En.Enabled = true;
 			}
-			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * OKelly.CLK_PER);
+			this.lHwIntegAdv.Text = this.FormatNumber(this.hbHwIntegAdv.Value * OKelly.CLK_PER);
 			this.UpdateCoarseGateSetting(this.cbCoarseGate2.Checked, 2, (ushort)this.udCoarseGateStart2.Value, (ushort)this.udCoarseGateStop2.Value);
 		}
 
@@ -564,7 +564,7 @@ namespace HermesView
 				this.cbFLIM.Enabled = true;
 				this.cbGate1En.Enabled = true;
 			}
-			this.lHwIntegAdv.Text = this.FormatNumber((double)this.hbHwIntegAdv.Value * OKelly.CLK_PER);
+			this.lHwIntegAdv.Text = this.FormatNumber(this.hbHwIntegAdv.Value * OKelly.CLK_PER);
 			this.UpdateCoarseGateSetting(this.cbCoarseGate3.Checked, 3, (ushort)this.udCoarseGateStart3.Value, (ushort)this.udCoarseGateStop3.Value);
 		}
 
@@ -617,7 +617,7 @@ namespace HermesView
 				this.hbExpTimeNorm.SmallChange = (int)(OKelly.MIN_FRAME * (ushort)this.udNcounters.Value);
 				this.hbExpTimeNorm.Value = (int)(5200 * (ushort)this.udNcounters.Value);
 			}
-			this.lExpTimeNorm.Text = this.FormatNumber((double)this.hbExpTimeNorm.Value * OKelly.CLK_PER);
+			this.lExpTimeNorm.Text = this.FormatNumber(this.hbExpTimeNorm.Value * OKelly.CLK_PER);
 			if (!this.cbSubarray.Checked)
 			{
 				// The binning count is the exposure divided by one readout, so the default always

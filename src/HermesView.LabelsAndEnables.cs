@@ -75,7 +75,7 @@ namespace HermesView
                     // The total acquisition is the per-frame time multiplied by the frame count.
                     // It is kept in the totacq field, not in a local, so other code can read it.
                     totacq = totalFrameTimeValue * (double)nFramesAdv.Value;
-                    lFrameRate.Text = "Frame rate: " + (1e8 / (double)totalFrameTimeValue).ToString("N2", CultureInfo.CurrentUICulture) + " frames/s";
+                    lFrameRate.Text = "Frame rate: " + (1e8 / totalFrameTimeValue).ToString("N2", CultureInfo.CurrentUICulture) + " frames/s";
                     lTotAcq.Text = "Total acquisition time: " + FormatNumber(totacq * OKelly.CLK_PER);
                 }
                 else
@@ -131,7 +131,7 @@ namespace HermesView
                             if (hbHwIntegAdv.Value < (OKelly.MIN_FRAME * udNcounters.Value))
                                 lSyncFreq.Text = "Freq: " + ((1e8 / (double)(1.04e6 * (double)udNcounters.Value))).ToString("F3", CultureInfo.CurrentUICulture) + " kHz";
                             else
-                                lSyncFreq.Text = "Freq: " + ((1e8 / ((double)hbHwIntegAdv.Value)) / 1000.0).ToString("F3", CultureInfo.CurrentUICulture) + " kHz";
+                                lSyncFreq.Text = "Freq: " + ((1e8 / hbHwIntegAdv.Value) / 1000.0).ToString("F3", CultureInfo.CurrentUICulture) + " kHz";
                         }
                         else
                         {
@@ -149,7 +149,7 @@ namespace HermesView
                             if (hbHwIntegAdv.Value < (udRows.Value * 32 + 16))
                                 lSyncFreq.Text = "Freq: " + ((1e8 / ((int)(udRows.Value * 32 + 16))) / 1000.0).ToString("F3", CultureInfo.CurrentUICulture) + " kHz";
                             else
-                                lSyncFreq.Text = "Freq: " + ((1e8 / ((double)hbHwIntegAdv.Value)) / 1000.0).ToString("F3", CultureInfo.CurrentUICulture) + " kHz";
+                                lSyncFreq.Text = "Freq: " + ((1e8 / hbHwIntegAdv.Value) / 1000.0).ToString("F3", CultureInfo.CurrentUICulture) + " kHz";
                         }
                         else
                         {

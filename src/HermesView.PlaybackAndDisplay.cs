@@ -30,7 +30,7 @@ namespace HermesView
                     bPlay.BackgroundImage = global::HermesView.Properties.Resources.arrow_pause;
                     // Play resumes from the current replay index and keeps the continuous-replay
                     // flag, so pausing and resuming does not restart the sequence.
-                    myBufferSettings.rep.Set((uint)SnapNFrames, ControlReplay.PlayForwards, bp.bufl.rep.curr_idx, bp.bufl.rep.ContReplay);
+                    myBufferSettings.rep.Set(SnapNFrames, ControlReplay.PlayForwards, bp.bufl.rep.curr_idx, bp.bufl.rep.ContReplay);
                 }
                 else
                 {
@@ -38,7 +38,7 @@ namespace HermesView
                     myBufferSettings.State = GUIState.Display;
                     toolTip1.SetToolTip(bPlay, "Play the sequence of images"); 
                     bPlay.BackgroundImage = global::HermesView.Properties.Resources.play;
-                    myBufferSettings.rep.Set((uint)SnapNFrames, ControlReplay.Idle, bp.bufl.rep.curr_idx, bp.bufl.rep.ContReplay);
+                    myBufferSettings.rep.Set(SnapNFrames, ControlReplay.Idle, bp.bufl.rep.curr_idx, bp.bufl.rep.ContReplay);
                 }         
                 // The slider is disabled while playing so manual scrolling cannot fight the replay
                 // index; it is re-enabled when play stops. It is set after unchecking reverse play,
@@ -67,7 +67,7 @@ namespace HermesView
             myBufferSettings.SetReturnState(GUIState.Display);
             // Any scroll sets replay to Idle at the chosen frame, so dragging the slider also
             // stops playback.
-            myBufferSettings.rep.Set((uint)SnapNFrames, ControlReplay.Idle, (uint)hbImSlide.Value, bContinuousPlay.Checked);
+            myBufferSettings.rep.Set(SnapNFrames, ControlReplay.Idle, (uint)hbImSlide.Value, bContinuousPlay.Checked);
             bp.SetViewMode(myBufferSettings);
         }
 
@@ -279,7 +279,7 @@ namespace HermesView
                 cbCoarseGate1.Enabled = true;
             }
 
-            lHwIntegAdv.Text = FormatNumber((double)hbHwIntegAdv.Value * OKelly.CLK_PER);
+            lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * OKelly.CLK_PER);
             // AlwaysGate is the inverse of the checkbox, so turning the gate off makes the
             // hardware gate all the time.
             UpdateGateSetting(!cbGate1En.Checked, (Int16)udShift1.Value, (UInt16)udLen1.Value);
@@ -291,7 +291,7 @@ namespace HermesView
             {
                 BufferSettings myBufferSettings = new BufferSettings(GUIState.ChangeReplayMode);
                 myBufferSettings.SetReturnState(this.State);
-                myBufferSettings.rep.Set((uint)SnapNFrames, bp.bufl.rep.ReplaySetting, bp.bufl.rep.curr_idx, bContinuousPlay.Checked);            
+                myBufferSettings.rep.Set(SnapNFrames, bp.bufl.rep.ReplaySetting, bp.bufl.rep.curr_idx, bContinuousPlay.Checked);            
                 bp.SetViewMode(myBufferSettings); 
             }
         }
@@ -314,12 +314,12 @@ namespace HermesView
                 // In advanced mode the coarse gate limits follow whichever is larger, the counter
                 // cycle or the integration scrollbar. Start stays one below stop: for example, 1
                 // counter gives start at most 1034 and stop at most 1035.
-                udCoarseGateStart1.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);  
-                udCoarseGateStart2.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
-                udCoarseGateStart3.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
-                udCoarseGateStop1.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
-                udCoarseGateStop2.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
-                udCoarseGateStop3.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStart1.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);  
+                udCoarseGateStart2.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
+                udCoarseGateStart3.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
+                udCoarseGateStop1.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStop2.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStop3.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
             }
             else
             {
@@ -395,7 +395,7 @@ namespace HermesView
                 // Stepping back from the first frame wraps to the last.
                 int NewImSlidePos = hbImSlide.Value > 0 ? hbImSlide.Value - 1 : hbImSlide.Maximum;
                 hbImSlide.Value = NewImSlidePos;               
-                myBufferSettings.rep.Set((uint)SnapNFrames, bp.bufl.rep.ReplaySetting, (uint)NewImSlidePos, bp.bufl.rep.ContReplay);
+                myBufferSettings.rep.Set(SnapNFrames, bp.bufl.rep.ReplaySetting, (uint)NewImSlidePos, bp.bufl.rep.ContReplay);
                 bp.SetViewMode(myBufferSettings);
             }
         }
@@ -409,7 +409,7 @@ namespace HermesView
                 // Stepping forward past the last frame wraps to the first.
                 int NewImSlidePos = hbImSlide.Value < hbImSlide.Maximum ? hbImSlide.Value + 1 : hbImSlide.Minimum;
                 hbImSlide.Value = NewImSlidePos;
-                myBufferSettings.rep.Set((uint)SnapNFrames, bp.bufl.rep.ReplaySetting, (uint)NewImSlidePos, bp.bufl.rep.ContReplay);
+                myBufferSettings.rep.Set(SnapNFrames, bp.bufl.rep.ReplaySetting, (uint)NewImSlidePos, bp.bufl.rep.ContReplay);
                 bp.SetViewMode(myBufferSettings);
             }
         }
@@ -431,7 +431,7 @@ namespace HermesView
                     myBufferSettings.SetReturnState(this.State);                    
                     toolTip1.SetToolTip(bPlayRev, "Stop the display");
                     bPlayRev.BackgroundImage = global::HermesView.Properties.Resources.arrow_pause;
-                    myBufferSettings.rep.Set((uint)SnapNFrames, ControlReplay.PlayBackwards, bp.bufl.rep.curr_idx, bp.bufl.rep.ContReplay);
+                    myBufferSettings.rep.Set(SnapNFrames, ControlReplay.PlayBackwards, bp.bufl.rep.curr_idx, bp.bufl.rep.ContReplay);
                 }
                 else
                 {
@@ -439,7 +439,7 @@ namespace HermesView
                     myBufferSettings.State = GUIState.Display;
                     toolTip1.SetToolTip(bPlayRev, "Play the sequence of images"); 
                     bPlayRev.BackgroundImage = global::HermesView.Properties.Resources.play_rev;
-                    myBufferSettings.rep.Set((uint)SnapNFrames, ControlReplay.Idle, bp.bufl.rep.curr_idx, bp.bufl.rep.ContReplay);
+                    myBufferSettings.rep.Set(SnapNFrames, ControlReplay.Idle, bp.bufl.rep.curr_idx, bp.bufl.rep.ContReplay);
                 }
                 
                 hbImSlide.Enabled = !bPlayRev.Checked;
@@ -468,19 +468,19 @@ namespace HermesView
 
                 hbHwIntegAdv.Value = e.NewValue;
                 // The label shows the scrollbar value times 0.01.
-                lHwIntegAdv.Text = FormatNumber((double)hbHwIntegAdv.Value * OKelly.CLK_PER);
+                lHwIntegAdv.Text = FormatNumber(hbHwIntegAdv.Value * OKelly.CLK_PER);
             }
             
             // The coarse gate limits are recomputed and commands are sent only when scrolling
             // ends, not on every step of the drag.
             if (e.Type == ScrollEventType.EndScroll)
             {
-                udCoarseGateStart1.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);  
-                udCoarseGateStart2.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
-                udCoarseGateStart3.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
-                udCoarseGateStop1.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
-                udCoarseGateStop2.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
-                udCoarseGateStop3.Maximum = (decimal)Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStart1.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);  
+                udCoarseGateStart2.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
+                udCoarseGateStart3.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 6, hbHwIntegAdv.Value - 6);   
+                udCoarseGateStop1.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStop2.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
+                udCoarseGateStop3.Maximum = Math.Max(OKelly.MIN_FRAME * udNcounters.Value - 5, hbHwIntegAdv.Value - 5); 
 
                 sendCommandsBPProcess();
                 SendUpdateBitmapSettings();
@@ -669,19 +669,19 @@ namespace HermesView
             cbResetLevel.Checked = false;
             disableEvents = true;
             c.SetMinLabel(0);
-            c.SetMaxLabel((int)(imp.Im16Bit ? MAX_IM8BIT : 255));
+            c.SetMaxLabel(imp.Im16Bit ? MAX_IM8BIT : 255);
             c.trackBar1.Value = 150;
             if (c2 != null)
             {
                 if (!cbSignedData.Checked)
                 {
                     c2.SetMinLabel(0);
-                    c2.SetMaxLabel((int)(imp2.Im16Bit ? MAX_IM8BIT : 255));
+                    c2.SetMaxLabel(imp2.Im16Bit ? MAX_IM8BIT : 255);
                 }
                 else
                 {
-                    c2.SetMinLabel((int)-32768);
-                    c2.SetMaxLabel((int)(imp2.Im16Bit ? MAX_IM16BIT : 255));
+                    c2.SetMinLabel(-32768);
+                    c2.SetMaxLabel(imp2.Im16Bit ? MAX_IM16BIT : 255);
                 }
                 c2.trackBar1.Value = 150;
             }
@@ -690,12 +690,12 @@ namespace HermesView
                 if (!cbSignedData.Checked)
                 {
                     c3.SetMinLabel(0);
-                    c3.SetMaxLabel((int)(imp3.Im16Bit ? MAX_IM8BIT : 255));
+                    c3.SetMaxLabel(imp3.Im16Bit ? MAX_IM8BIT : 255);
                 }
                 else
                 {
-                    c3.SetMinLabel((int)-32768);
-                    c3.SetMaxLabel((int)(imp3.Im16Bit ? MAX_IM16BIT : 255));
+                    c3.SetMinLabel(-32768);
+                    c3.SetMaxLabel(imp3.Im16Bit ? MAX_IM16BIT : 255);
                 }
                 c3.trackBar1.Value = 150;
             }

@@ -299,7 +299,7 @@ namespace HermesView {
         /// </summary>
         private void sendCommandsBPProcess() {
             cfg_cmd = new BufferSettings(GUIState.UpdateSettings);
-            cfg_cmd.Exposure = (int)(Advanced_mode ? (uint)hbHwIntegAdv.Value : (uint)hbExpTimeNorm.Value);
+            cfg_cmd.Exposure = Advanced_mode ? hbHwIntegAdv.Value : hbExpTimeNorm.Value;
             cfg_cmd.NFrames = (int)(Advanced_mode ? nFramesAdv.Value : nFramesNorm.Value);
             // NSum is cast to ushort, and NFrames to int, from the up-down values.
             cfg_cmd.NSum = (ushort)(Advanced_mode ? nBinnAdv.Value : nBinnNorm.Value);
@@ -309,7 +309,7 @@ namespace HermesView {
             cfg_cmd.BgSubt = cbBGSubt.Checked;
             cfg_cmd.EnDTC = cbEnDTC.Checked;
             // Any sync input other than index 0 enables the external trigger.
-            cfg_cmd.ExtTrigger = comboSyncIn.SelectedIndex == 0 ? false : true;
+            cfg_cmd.ExtTrigger = comboSyncIn.SelectedIndex != 0;
             cfg_cmd.Multi_sync_frames = (ushort)udMultiSyncFrames.Value;
             cfg_cmd.HalfArray = cbHalfArray.Checked ? global::HermesView.State.Enabled : global::HermesView.State.Disabled;
             cfg_cmd.Force8bit = cbForce8bit.Checked ? global::HermesView.State.Enabled : global::HermesView.State.Disabled;
@@ -399,7 +399,7 @@ namespace HermesView {
             bool response = true;
             if (SnapNFrames > 0 && bp.ErrorCode == 0) {
                 response = MessageBox.Show("The acquired data were not saved. If you continue, the saved data will be lost. \nDo you want to quit the program?",
-                    "HermesView", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.Yes ? true : false;
+                    "HermesView", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.Yes;
             }
             if (response) {
                 BufferSettings cfg_cmd = new BufferSettings(GUIState.Quit);
@@ -498,11 +498,11 @@ namespace HermesView {
 
             // Estimated duration in µs: totacq times the FLIM frame time in 0.01 µs units. The
             // user must confirm when it is over 5,000,000 µs (5 s).
-            if (result1 == DialogResult.OK && cbFLIM.Checked && ((double)totacq*bp.ok.FLIMFrameTime * OKelly.CLK_PER > 5000*1000)) {
+            if (result1 == DialogResult.OK && cbFLIM.Checked && (totacq * bp.ok.FLIMFrameTime * OKelly.CLK_PER > 5000*1000)) {
                 result1 = MessageBox.Show("WARNING - The acquisition will require " + FormatNumber(totacq * bp.ok.FLIMFrameTime * OKelly.CLK_PER) + ".\nDo you want to continue?", "HermesView", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
             }
 
-            if (result1 == DialogResult.OK && cbFLIM.Checked == false && ( (double)totacq * OKelly.CLK_PER > 5000 * 1000)) {
+            if (result1 == DialogResult.OK && cbFLIM.Checked == false && (totacq * OKelly.CLK_PER > 5000 * 1000)) {
                 result1 = MessageBox.Show("WARNING - The acquisition will require " + FormatNumber(totacq * OKelly.CLK_PER) + ".\nDo you want to continue?", "HermesView", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
             }
             if (result1 == DialogResult.OK) {

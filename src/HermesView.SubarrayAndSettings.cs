@@ -423,11 +423,11 @@ namespace HermesView
                     // Rate is the number of timer ticks the acquisition is expected to last,
                     // truncated to a whole number. In FLIM mode the count is also scaled by the
                     // FLIM frame time.
-                    rate = (int)(((double)totacq) * OKelly.CLK_PER / 1000 / Timer_pb.Interval);
+                    rate = (int)(totacq * OKelly.CLK_PER / 1000 / Timer_pb.Interval);
                 }
                 else
                 {
-                    rate = (int)(((double)totacq) * (double)bp.ok.FLIMFrameTime * OKelly.CLK_PER / 1000 / Timer_pb.Interval);
+                    rate = (int)(totacq * bp.ok.FLIMFrameTime * OKelly.CLK_PER / 1000 / Timer_pb.Interval);
                 }
                 // Each tick adds 1/rate of the 0 to 10000 range. For example, rate 10 adds 1000
                 // per tick and finishes in ten ticks. A rate of 0 makes 10000 / rate infinite, so

@@ -365,7 +365,7 @@ namespace HermesView
                     // for example 5242880 bytes shows as 5.00 MiB.
                     total_read_bytes += bp.read_bytes;
                     lReadBytes.Text = "Total data saved: " +
-                        ((double)total_read_bytes / 1048576).ToString("N2", System.Globalization.CultureInfo.CurrentUICulture) + " MiB";
+                        (total_read_bytes / 1048576).ToString("N2", System.Globalization.CultureInfo.CurrentUICulture) + " MiB";
                 }));
         }
 
@@ -629,7 +629,7 @@ namespace HermesView
                                                           // Divides by the frame count, so an empty list would
                                                           // divide by zero. In practice reading l[0] above
                                                           // throws first, and that exception is caught.
-                                                          tmp[ii] = (int)tmp[ii] / arg.buf.l.Count;
+                                                          tmp[ii] = tmp[ii] / arg.buf.l.Count;
                                                       }
                                                       imp.MakeBitmap(tmp, c.GetGammaValue(), cbHalfArray.Checked);
                                                   }

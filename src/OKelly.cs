@@ -455,9 +455,6 @@ namespace HermesView
       ErrorCode = (int)Return_State;
       if ((int)Return_State < 0)
         return;
-      ErrorCode = (int)Return_State;
-      if ((int)Return_State < 0)
-        return;
       // The local pixel and counter state changes only after every driver call above succeeded.
       // UpdateLiveImg and ProcessAndLoadBGFrame index by Npixels, so it must agree with what the
       // camera was given.
@@ -556,8 +553,7 @@ namespace HermesView
       IntPtr buffer = IntPtr.Zero;
       Return_State = HermesSnapGetImageBuffer(Hermes, ref buffer, out DataDepth);
       if ((int)Return_State < 0) return null;
-      void* point = (void*)buffer;
-      return (byte*)point;
+      return (byte*)(void*)buffer;
     }
 
     public void Software_Version()
