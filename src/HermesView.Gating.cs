@@ -601,21 +601,21 @@ namespace HermesView
 			{
 				// In subarray mode one readout takes rows*32 + 16 units, e.g. 4 rows give 144; the
 				// exposure bar runs from 1 to 241 readouts and resets to 5.
-				this.hbExpTimeNorm.Minimum = (int)(ushort)(this.udRows.Value * 32m + 16m);
-				this.hbExpTimeNorm.Maximum = (int)(241 * (ushort)(this.udRows.Value * 32m + 16m));
-				this.hbExpTimeNorm.LargeChange = 10 * (int)(ushort)(this.udRows.Value * 32m + 16m);
-				this.hbExpTimeNorm.SmallChange = (int)(ushort)(this.udRows.Value * 32m + 16m);
-				this.hbExpTimeNorm.Value = 5 * (int)(ushort)(this.udRows.Value * 32m + 16m);
+				this.hbExpTimeNorm.Minimum = (ushort)(this.udRows.Value * 32m + 16m);
+				this.hbExpTimeNorm.Maximum = 241 * (ushort)(this.udRows.Value * 32m + 16m);
+				this.hbExpTimeNorm.LargeChange = 10 * (ushort)(this.udRows.Value * 32m + 16m);
+				this.hbExpTimeNorm.SmallChange = (ushort)(this.udRows.Value * 32m + 16m);
+				this.hbExpTimeNorm.Value = 5 * (ushort)(this.udRows.Value * 32m + 16m);
 			}
 			else
 			{
 				// In full-frame mode one readout unit is 1040 per counter, and the exposure runs
 				// from 1 to 241 of them (250640 = 241 * 1040).
-				this.hbExpTimeNorm.Minimum = (int)(OKelly.MIN_FRAME * (ushort)this.udNcounters.Value);
-				this.hbExpTimeNorm.Maximum = (int)(250640 * (ushort)this.udNcounters.Value);
-				this.hbExpTimeNorm.LargeChange = (int)(10400 * (ushort)this.udNcounters.Value);
-				this.hbExpTimeNorm.SmallChange = (int)(OKelly.MIN_FRAME * (ushort)this.udNcounters.Value);
-				this.hbExpTimeNorm.Value = (int)(5200 * (ushort)this.udNcounters.Value);
+				this.hbExpTimeNorm.Minimum = OKelly.MIN_FRAME * (ushort)this.udNcounters.Value;
+				this.hbExpTimeNorm.Maximum = 250640 * (ushort)this.udNcounters.Value;
+				this.hbExpTimeNorm.LargeChange = 10400 * (ushort)this.udNcounters.Value;
+				this.hbExpTimeNorm.SmallChange = OKelly.MIN_FRAME * (ushort)this.udNcounters.Value;
+				this.hbExpTimeNorm.Value = 5200 * (ushort)this.udNcounters.Value;
 			}
 			this.lExpTimeNorm.Text = this.FormatNumber(this.hbExpTimeNorm.Value * OKelly.CLK_PER);
 			if (!this.cbSubarray.Checked)

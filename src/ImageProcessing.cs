@@ -134,14 +134,14 @@ namespace HermesView
 								if (HalfArray == false && SubArray == false) tmp = 0.0;
 								else
 								{
-									if (rot == false) tmp = buffer[idx[(int)(((row - startCol + 1) * Math.Abs(endRow - startRow + 1)) + (col - startRow + 1))]];
-									else tmp = buffer[idx[(int)(((row - startRow + 1) * Math.Abs(endCol - startCol + 1)) + (col + endCol - endNrow))]];
+									if (rot == false) tmp = buffer[idx[((row - startCol + 1) * Math.Abs(endRow - startRow + 1)) + (col - startRow + 1)]];
+									else tmp = buffer[idx[((row - startRow + 1) * Math.Abs(endCol - startCol + 1)) + (col + endCol - endNrow)]];
 								}
 							}
 							else
 							{
-								if (rot == false) tmp = buffer[idx[(int)(((row - startCol + 1) * Math.Abs(endRow - startRow + 1)) + (col - startRow + 1))]];
-								else tmp = buffer[idx[(int)(((row - startRow + 1) * Math.Abs(endCol - startCol + 1)) + (col + endCol - endNrow))]];
+								if (rot == false) tmp = buffer[idx[((row - startCol + 1) * Math.Abs(endRow - startRow + 1)) + (col - startRow + 1)]];
+								else tmp = buffer[idx[((row - startRow + 1) * Math.Abs(endCol - startCol + 1)) + (col + endCol - endNrow)]];
 							}
 							if (tmp > maxvalue)
 							{ //saturated pixels (65535 + offset) are in red
@@ -211,14 +211,14 @@ namespace HermesView
 								if (HalfArray == false && SubArray == false) tmp = 0.0;
 								else
 								{
-									if (rot == false) tmp = buffer[idx[(int)(((row - startCol + 1) * Math.Abs(endRow - startRow + 1)) + (col - startRow + 1))]];
-									else tmp = buffer[idx[(int)(((row - startRow + 1) * Math.Abs(endCol - startCol + 1)) + (col + endCol - endNrow))]];
+									if (rot == false) tmp = buffer[idx[((row - startCol + 1) * Math.Abs(endRow - startRow + 1)) + (col - startRow + 1)]];
+									else tmp = buffer[idx[((row - startRow + 1) * Math.Abs(endCol - startCol + 1)) + (col + endCol - endNrow)]];
 								}
 							}
 							else
 							{
-								if (rot == false) tmp = buffer[idx[(int)(((row - startCol + 1) * Math.Abs(endRow - startRow + 1)) + (col - startRow + 1))]];
-								else tmp = buffer[idx[(int)(((row - startRow + 1) * Math.Abs(endCol - startCol + 1)) + (col + endCol - endNrow))]];
+								if (rot == false) tmp = buffer[idx[((row - startCol + 1) * Math.Abs(endRow - startRow + 1)) + (col - startRow + 1)]];
+								else tmp = buffer[idx[((row - startRow + 1) * Math.Abs(endCol - startCol + 1)) + (col + endCol - endNrow)]];
 							}
 
 							if (tmp > 255)
@@ -269,8 +269,8 @@ namespace HermesView
 			// that range.
 			if (Equalize)
 			{
-				tmp = (int)System.Linq.Enumerable.Min(System.Linq.Enumerable.Take(buffer, Npixel));
-				tmp2 = (int)System.Linq.Enumerable.Max(System.Linq.Enumerable.Take(buffer, Npixel));
+				tmp = System.Linq.Enumerable.Min(System.Linq.Enumerable.Take(buffer, Npixel));
+				tmp2 = System.Linq.Enumerable.Max(System.Linq.Enumerable.Take(buffer, Npixel));
 				MinEq = (int)tmp;
 				MaxEq = (int)tmp2;
 				Equalize = false;
