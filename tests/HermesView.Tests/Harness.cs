@@ -113,12 +113,17 @@ namespace HermesView.Tests
             {
                 try
                 {
+                    // The requests queued before Quit call back into the form, so it closes once
+                    // Quit is current: a request left failing on the closed form repeats on every
+                    // tick and drives the camera during the tests after this one.
                     Form.BeginInvoke(new Action(() =>
                     {
                         if (Form.bp != null)
                             Form.bp.SetViewMode(new BufferSettings(GUIState.Quit));
-                        Form.Close();
                     }));
+                    FieldInfo current = typeof(BackgroundProcess).GetField("viewModeData", All);
+                    WaitFor(() => Form.bp == null || ((BufferSettings)current.GetValue(Form.bp)).State == GUIState.Quit, 5000);
+                    Form.BeginInvoke(new Action(() => Form.Close()));
                 }
                 catch (InvalidOperationException) { }
             }
