@@ -139,7 +139,7 @@ namespace HermesView
             int index = 0;
             // Rows are 32 for the half array, 64 for the full array, or udRows when a subarray is
             // selected. Columns are always 32.
-            int Cmin = 1, Cmax = 32, Rmin = 1, Rmax = parent.cbHalfArray.Checked ? 32 : 64, temp = 0;
+            int Cmin = 1, Cmax = 32, Rmin = 1, Rmax = parent.cbHalfArray.Checked ? 32 : 64, temp;
             int arrayFirstCol = 1, arrayFirstRow = 1;
             int maxCam = (parent.cbHalfArray.Checked ? 32 : 64);
             int arrayLastCol = 32;
@@ -312,7 +312,7 @@ namespace HermesView
         /// </summary>
         public void Set_Autozoom()
         {
-            int leftBorder = 0, topBorder = 0;
+            int leftBorder, topBorder;
            int pictureWidth = 64, pictureHeight = 64;
 
             if (parent.cbHalfArray.Checked) { pictureWidth = 32; pictureHeight = 32; }
@@ -362,12 +362,12 @@ namespace HermesView
 
         public void picture_MouseClick(object sender, MouseEventArgs e)
         {
-            int temp = 0;
+            int temp;
             int Cmin = 1, Cmax = 32, Rmin = 1, Rmax = parent.cbHalfArray.Checked ? 32 : 64;
             int arrayFirstCol = 1, arrayFirstRow = 1;
             int maxCam = (parent.cbHalfArray.Checked ? 32 : 64);
             bool vFlip, hFlip, rotation;
-            int activeGraph = 0;
+            int activeGraph;
 
             vFlip = parent.cbFlipVertical.Checked;
             hFlip = !parent.cbFlipHoriz.Checked;

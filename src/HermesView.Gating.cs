@@ -372,13 +372,13 @@ namespace HermesView
 				this.nFramesNorm.Minimum = this.udMultiSyncFrames.Value;
 				// Rounds the frame count down to a multiple of the sync count but never below one
 				// multiple, e.g. 17 frames with sync 5 becomes 15, and 3 frames becomes 5.
-				this.nFramesNorm.Value = Math.Max(this.nFramesNorm.Minimum, (decimal)((int)this.nFramesNorm.Value / (int)this.udMultiSyncFrames.Value * (int)this.udMultiSyncFrames.Value));
+				this.nFramesNorm.Value = Math.Max(this.nFramesNorm.Minimum, (int)this.nFramesNorm.Value / (int)this.udMultiSyncFrames.Value * (int)this.udMultiSyncFrames.Value);
 				this.nFramesNorm.Increment = this.udMultiSyncFrames.Value;
 			}
 			if (this.udMultiSyncFrames.Value != decimal.Zero)
 			{
 				this.nFramesAdv.Minimum = this.udMultiSyncFrames.Value;
-				this.nFramesAdv.Value = Math.Max(this.nFramesAdv.Minimum, (decimal)((int)this.nFramesAdv.Value / (int)this.udMultiSyncFrames.Value * (int)this.udMultiSyncFrames.Value));
+				this.nFramesAdv.Value = Math.Max(this.nFramesAdv.Minimum, (int)this.nFramesAdv.Value / (int)this.udMultiSyncFrames.Value * (int)this.udMultiSyncFrames.Value);
 				this.nFramesAdv.Increment = this.udMultiSyncFrames.Value;
 			}
 			this.sendCommandsBPProcess();

@@ -342,7 +342,7 @@ namespace HermesView
             // 1 counter, 2500 rounds to 2080.
             if (e.Type != ScrollEventType.ThumbTrack)
             {   
-                hbExpTimeNorm.Value = Math.Max((int)Math.Round((decimal)e.NewValue / (OKelly.MIN_FRAME * udNcounters.Value)) * (int)(OKelly.MIN_FRAME * udNcounters.Value), hbExpTimeNorm.Minimum);          
+                hbExpTimeNorm.Value = Math.Max((int)Math.Round(e.NewValue / (OKelly.MIN_FRAME * udNcounters.Value)) * (int)(OKelly.MIN_FRAME * udNcounters.Value), hbExpTimeNorm.Minimum);          
                 sendCommandsBPProcess();
                 SendUpdateBitmapSettings();
             }
@@ -833,7 +833,7 @@ namespace HermesView
 
         private void cbRotate_CheckedChanged(object sender, EventArgs e) //Rotate is in fact a flip diagonally. We need to place the other windows to the supposed new rotation.
         {
-            int tmp = 0;
+            int tmp;
             sendCommandsBPProcess();
 
             // rotation is the inverse of the checkbox, matching the inverted horizontal flip.

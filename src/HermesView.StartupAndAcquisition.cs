@@ -9,12 +9,6 @@ using System.Timers;
 namespace HermesView {
     public partial class HermesView : System.Windows.Forms.Form {
         /// <summary>
-        /// Taken around bitmap updates so that an acquisition thread and the UI do not touch the
-        /// image at the same time.
-        /// </summary>
-        object LockImageUpdate = new object();
-
-        /// <summary>
         /// This is a System.Timers.Timer, so Timer_Tick runs on a thread-pool thread and must not
         /// touch controls directly.
         /// </summary>
@@ -138,7 +132,7 @@ namespace HermesView {
             // startup continues, offers a reset, or falls back to demo mode.
             bp = new BackgroundProcess(SetEnableButtons, UpdateLabel, UpdateStatusBar, dbevents);
             bp.parent = this;
-            int err_code = 0;
+            int err_code;
             if (bp.ErrorCode == HermesReturn.FIRMWARE_NOT_COMPATIBLE) {
                 bp.ok.Hermes_DeviceInfo();
                 MessageBox.Show("Firmware not compatible.\n"

@@ -94,11 +94,11 @@ namespace HermesView
             {
                 // Value is an exact multiple of the step here, so binning comes out as the whole
                 // step count, which is 5 right after the reset above.
-                nBinnNorm.Value = (decimal)hbExpTimeNorm.Value / (OKelly.MIN_FRAME * udNcounters.Value);
+                nBinnNorm.Value = hbExpTimeNorm.Value / (OKelly.MIN_FRAME * udNcounters.Value);
             }
             else
             {
-                nBinnNorm.Value = (decimal)hbExpTimeNorm.Value / (udRows.Value * 32 + 16);
+                nBinnNorm.Value = hbExpTimeNorm.Value / (udRows.Value * 32 + 16);
             }
 
             //Handle rotatation procedures
@@ -284,7 +284,7 @@ namespace HermesView
             Properties.Settings.Default.NRows = (int)udRows.Value;
             Properties.Settings.Default.SubArray = cbSubarray.Checked;
             Properties.Settings.Default.FLIMLenght = (int)nFLIMLength.Value;
-            Properties.Settings.Default.Holdoff = (int)hbHoldoff.Value;
+            Properties.Settings.Default.Holdoff = hbHoldoff.Value;
             Properties.Settings.Default.BGSubt = cbBGSubt.Checked;
             Properties.Settings.Default.NFramesNorm = (int)nFramesNorm.Value;
             Properties.Settings.Default.HwBinningAdv = (int)nBinnAdv.Value;
@@ -387,15 +387,15 @@ namespace HermesView
                 // even, so 2.5 steps becomes 2. Assigning Value raises ValueChanged again, but the
                 // second pass finds an exact multiple, leaves Value unchanged and raises no
                 // further event.
-                hbExpTimeNorm.Value = System.Math.Max((int)System.Math.Round((decimal)hbExpTimeNorm.Value / (OKelly.MIN_FRAME * udNcounters.Value)) * (int)(OKelly.MIN_FRAME * udNcounters.Value), hbExpTimeNorm.Minimum);
-                nBinnNorm.Value = (decimal)hbExpTimeNorm.Value / (OKelly.MIN_FRAME * udNcounters.Value);
+                hbExpTimeNorm.Value = System.Math.Max((int)System.Math.Round(hbExpTimeNorm.Value / (OKelly.MIN_FRAME * udNcounters.Value)) * (int)(OKelly.MIN_FRAME * udNcounters.Value), hbExpTimeNorm.Minimum);
+                nBinnNorm.Value = hbExpTimeNorm.Value / (OKelly.MIN_FRAME * udNcounters.Value);
             }
             else
             {
                 // Same snapping for sub-array mode, where the step is rows * 32 + 16. For example,
                 // 4 rows gives a step of 144, and 800 / 144 = 5.56 rounds to 6, giving 864.
-                hbExpTimeNorm.Value = System.Math.Max((int)System.Math.Round((decimal)hbExpTimeNorm.Value / (udRows.Value * 32 + 16)) * (int)(udRows.Value * 32 + 16), hbExpTimeNorm.Minimum);
-                nBinnNorm.Value = (decimal)hbExpTimeNorm.Value / (udRows.Value * 32 + 16);
+                hbExpTimeNorm.Value = System.Math.Max((int)System.Math.Round(hbExpTimeNorm.Value / (udRows.Value * 32 + 16)) * (int)(udRows.Value * 32 + 16), hbExpTimeNorm.Minimum);
+                nBinnNorm.Value = hbExpTimeNorm.Value / (udRows.Value * 32 + 16);
             }
             lExpTimeNorm.Text = FormatNumber(hbExpTimeNorm.Value * OKelly.CLK_PER);
         }

@@ -333,8 +333,8 @@ namespace HermesView
 		/// </summary>
 		public void RotateImage(bool Up, bool Left, bool Rotate, bool HalfArray, bool SubArray, int Nrows)
 		{
-			short i = 0;
-			short j = 0;
+			short i;
+			short j;
 			short m = 0;
 			ushort[] temp_idx = new ushort[2048];
 			flipX = Up;

@@ -614,7 +614,7 @@ namespace HermesView
     /// </summary>
     public double Get_Memory()
     {
-      double total_bytes = 0;
+      double total_bytes;
       Return_State = HermesContAcqToFileGetMemory(Hermes, out total_bytes);
       ErrorCode = (int)Return_State;
       if ((int)Return_State < 0)
